@@ -1,0 +1,10 @@
+namespace PeltaZo
+{
+    public class Constants
+    {
+        public Constants()
+        {
+        }
+    }
+
+}
