@@ -1776,7 +1776,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 			int i = 0;
 			long			lContainerId = 0;
 			string			sContainerId = "";
-			int				lContainerType = 0;
+			int				lContainerType = (int)i_lContainerType;
 			bool			bFromBackend = false;
 			bool			bContSpecific = false;
 			int				lStatus = 0;
