@@ -6,39 +6,24 @@
 // RDBMSPersistence, where it takes the place of System.Data's own OleDb types.
 using System.Text;
 using Npgsql;
+using Stubs;
 
 namespace System.Data.OleDb
 {
-	public class OleDbException : Exception
+	internal class OleDbException : Exception
 	{
 		public OleDbException(Exception i_oInner) : base(i_oInner.Message, i_oInner)
 		{
 		}
 	}
 
-	public class OleDbConnection
+	internal class OleDbConnection
 	{
 		internal NpgsqlConnection m_oConnection;
 
 		public OleDbConnection(string i_sConnectionString)
 		{
-			NpgsqlConnectionStringBuilder oBuilder = new NpgsqlConnectionStringBuilder();
-			foreach (string sPair in i_sConnectionString.Split(';'))
-			{
-				int iEquals = sPair.IndexOf('=');
-				if (iEquals < 0)
-					continue;
-				string sValue = sPair.Substring(iEquals + 1).Trim();
-				switch (sPair.Substring(0, iEquals).Trim().ToLower())
-				{
-					case "hostname": case "data source": oBuilder.Host = sValue; break;
-					case "port": oBuilder.Port = Convert.ToInt32(sValue); break;
-					case "database": case "initial catalog": oBuilder.Database = sValue; break;
-					case "uid": case "user id": oBuilder.Username = sValue; break;
-					case "pwd": case "password": oBuilder.Password = sValue; break;
-				}
-			}
-			m_oConnection = new NpgsqlConnection(oBuilder.ConnectionString);
+			m_oConnection = new NpgsqlConnection(ProviderConnectionString.ToNpgsql(i_sConnectionString));
 		}
 
 		public ConnectionState State { get { return m_oConnection.State; } }
@@ -48,7 +33,7 @@ namespace System.Data.OleDb
 		public OleDbTransaction BeginTransaction(IsolationLevel i_eLevel) { return new OleDbTransaction(m_oConnection.BeginTransaction(i_eLevel)); }
 	}
 
-	public class OleDbTransaction
+	internal class OleDbTransaction
 	{
 		internal NpgsqlTransaction m_oTransaction;
 
@@ -57,7 +42,7 @@ namespace System.Data.OleDb
 		public void Rollback() { m_oTransaction.Rollback(); }
 	}
 
-	public class OleDbParameterCollection
+	internal class OleDbParameterCollection
 	{
 		private NpgsqlParameterCollection m_oParameters;
 
@@ -74,7 +59,7 @@ namespace System.Data.OleDb
 		public void Clear() { m_oParameters.Clear(); }
 	}
 
-	public class OleDbCommand
+	internal class OleDbCommand
 	{
 		internal NpgsqlCommand m_oCommand = new NpgsqlCommand();
 		private string m_sCommandText;
@@ -129,7 +114,7 @@ namespace System.Data.OleDb
 		}
 	}
 
-	public class OleDbDataReader
+	internal class OleDbDataReader
 	{
 		private NpgsqlDataReader m_oReader;
 
@@ -140,7 +125,7 @@ namespace System.Data.OleDb
 		public void Close() { m_oReader.Close(); }
 	}
 
-	public class OleDbDataAdapter
+	internal class OleDbDataAdapter
 	{
 		internal NpgsqlDataAdapter m_oAdapter = new NpgsqlDataAdapter();
 		private OleDbCommand m_oSelectCommand;
@@ -169,7 +154,7 @@ namespace System.Data.OleDb
 	}
 
 	// Builds the insert, update and delete commands of an adapter from its select command.
-	public class OleDbCommandBuilder
+	internal class OleDbCommandBuilder
 	{
 		private NpgsqlCommandBuilder m_oBuilder;
 

@@ -9,7 +9,6 @@ using System.Data;
 using System.Web.Services;
 using PeltaZo.CommissioningWebService;
 using DORVODOREncode;
-using SolraLio.ADO;
 using Microsoft.Win32;
 
 
@@ -712,7 +711,7 @@ namespace PeltaZo
                 EpcEncodingRequestEventWebService objEpcEncodingRequestEvent = new EpcEncodingRequestEventWebService();
                 objEpcEncodingRequestEvent.Url = m_sEncodingWebServiceUrl;
 
-                string st = objEpcEncodingRequestEvent.InvokeEPCEncodingRequestEventAdapter(objEpcEncodingRequest, m_sCommissioningService);
+                objEpcEncodingRequestEvent.InvokeEPCEncodingRequestEventAdapter(objEpcEncodingRequest, m_sCommissioningService);
             }
             catch
             {

@@ -3,7 +3,6 @@ using System.Data;
 
 using com.solralio.scm.rfid.common;
 using com.solralio.scm.rfid.to;
-using com.solralio.scm.rfid.interfaces;
 
 
 

@@ -171,7 +171,7 @@ namespace PeltaZo
 								}
 							}//End of If Conition - Not Exists
 
-							string strFileName = m_sFilePath + "\\Container_" + i_lPalletId.ToString() + ".xml";
+							string strFileName = Path.Combine(m_sFilePath, "Container_" + i_lPalletId.ToString() + ".xml");
 							xmlDoc.Save(strFileName);
 						}//End of If Condition - m_sFilePath != null 
 						else		//Save in the default path

@@ -659,7 +659,7 @@ namespace PeltaZo
                         sContainerName = oDictionaryEntry.Key;
                         asTags = (String[])(oDictionaryEntry.Value);
 						
-                        oPersistence.UpdateEPCTag(asTags[0],asTags[1], sContainerName.ToString(), 5, true, bSingleRowUpdate);
+                        oPersistence.UpdateEPCTag(0, asTags[0],asTags[1], sContainerName.ToString(), 5, true, bSingleRowUpdate);
                     }
                 }
 
