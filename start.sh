@@ -2,6 +2,8 @@
 # Starts a throw-away PostgreSQL cluster on the address and port named in settings.config,
 # creates its database and user and loads db/schema.sql. Run as root: the server runs as
 # the postgres user, in a folder of the temp directory that each start makes anew.
+# Then starts the stand-in web services (stubs/WebServices) at the URLs of settings.config;
+# they keep the requests they receive in another folder of the temp directory.
 set -e
 cd "$(dirname "$0")"
 setting() { sed -n "s/.*key=\"$1\" value=\"\([^\"]*\)\".*/\1/p" settings.config; }
@@ -21,3 +23,16 @@ runuser -u postgres -- psql -h "$DATA" -p "$PORT" -U postgres -q -v ON_ERROR_STO
 	-c "create user $DBUSER password '$PASSWORD'" -c "create database $DB owner $DBUSER"
 PGPASSWORD=$PASSWORD psql -h "$HOST" -p "$PORT" -U "$DBUSER" -d "$DB" -q -v ON_ERROR_STOP=1 -f db/schema.sql
 echo "database $DB on $HOST:$PORT"
+
+SERVICES=${TMPDIR:-/tmp}/backend-services-$PORT
+[ -f "$SERVICES/pid" ] && kill "$(cat "$SERVICES/pid")" 2>/dev/null || true
+rm -rf "$SERVICES" && mkdir -p "$SERVICES"
+dotnet build -v q -nologo stubs/WebServices/WebServices.csproj >/dev/null
+nohup mono stubs/WebServices/bin/Debug/net48/WebServices.exe "$PWD/settings.config" "$SERVICES" >"$SERVICES/log" 2>&1 &
+echo $! > "$SERVICES/pid"
+URL=$(setting "print service")
+for i in $(seq 50); do
+	curl -s -o /dev/null "$URL" -d '' && break
+	sleep 0.2
+done
+echo "stand-in services at ${URL%/*}, requests kept in $SERVICES"

@@ -43,5 +43,14 @@ namespace BackEnd.Tests
 		public static long Insert(string i_sSql) { return Convert.ToInt64(Scalar(i_sSql + " returning Id")); }
 		public static long Long(string i_sSql) { return Convert.ToInt64(Scalar(i_sSql)); }
 		public static string Text(string i_sSql) { return Convert.ToString(Scalar(i_sSql)); }
+
+		// The requests that the stand-in service received and kept (start.sh), which hold the given text.
+		public static string[] Requests(string i_sService, string i_sHolding)
+		{
+			string sFolder = Path.Combine(Path.GetTempPath(), "backend-services-" + Settings["port"], i_sService);
+			string[] asFiles = Directory.Exists(sFolder) ? Directory.GetFiles(sFolder) : new string[0];
+			Array.Sort(asFiles);
+			return Array.FindAll(Array.ConvertAll(asFiles, File.ReadAllText), s => s.Contains(i_sHolding));
+		}
 	}
 }
