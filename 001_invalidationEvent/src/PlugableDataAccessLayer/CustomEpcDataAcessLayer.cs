@@ -692,7 +692,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             try
             {
                 this.DeleteAttributes(locationReferenceTypeId, "LocReferenceTypeAttributeTO.LocRefTypeId");
-                this.AddAssetTypeAttributes(locationReferenceTypeId, locationReferenceTypeAttributes);
+                this.AddLocationReferenceTypeAttributes(locationReferenceTypeId, locationReferenceTypeAttributes);
             }
             catch
             {

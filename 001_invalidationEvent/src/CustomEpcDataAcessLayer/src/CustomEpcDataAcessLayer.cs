@@ -10,7 +10,6 @@ using System.Data;
 using com.solralio.scm.rfid.persistence.rdbmspersistence;
 using com.solralio.scm.rfid.common;
 using com.solralio.scm.rfid.to;
-using com.solralio.scm.rfid.util;
 
 namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 {

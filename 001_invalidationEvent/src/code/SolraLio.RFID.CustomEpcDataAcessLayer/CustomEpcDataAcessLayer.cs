@@ -4,7 +4,6 @@ using System.Data;
 using System.Text;
 using System.Globalization;
 using Globeranger.ExpansionPacks.EPC.Data;
-using com.solralio.scm.rfid.data.DataAccessLayerInterface;
 using com.solralio.scm.rfid.persistence.rdbmspersistence;
 using com.solralio.scm.rfid.common;
 using com.solralio.scm.rfid.to;

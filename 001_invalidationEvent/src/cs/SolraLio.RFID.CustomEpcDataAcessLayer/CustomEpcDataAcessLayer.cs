@@ -289,8 +289,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 				request.m_sFilterXml = "<c><n>LocationReferenceTypeTO.Id</n><op>eq</op><v>" + locationReferenceTypeId + "</v></c>";
 				request.m_sSelection = "LocationReferenceTypeTO.Id,"+
 					"LocationReferenceTypeTO.CompanyId,"+
-					"LocationReferenceTypeTO.LocationReferenceTypeName,"+
-					"LocationReferenceTypeTO.LocationReferenceTypeDesc";
+					"LocationReferenceTypeTO.LocationReferenceName,"+
+					"LocationReferenceTypeTO.LocationReferenceDesc";
 
 				RDBMSPersistence rdbmsPers = new RDBMSPersistence();
 				ds = rdbmsPers.GetList(request);
@@ -300,8 +300,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 					locationReferenceTypeInfo = new string[4];   
 					locationReferenceTypeInfo[0]= dr["Id"].ToString();
 					locationReferenceTypeInfo[1]= dr["CompanyId"].ToString();
-					locationReferenceTypeInfo[2]= dr["LocationReferenceTypeName"].ToString();
-					locationReferenceTypeInfo[3]= dr["LocationReferenceTypeDesc"].ToString();
+					locationReferenceTypeInfo[2]= dr["LocationReferenceName"].ToString();
+					locationReferenceTypeInfo[3]= dr["LocationReferenceDesc"].ToString();
 				}
 				return locationReferenceTypeInfo;                                              
 			}
@@ -666,7 +666,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 			try
 			{ 
 				DeleteAttributes(referenceId,"LocationReferenceAttributeTO.LocRefId");  
-				AddAssetTypeAttributes(referenceId,locationReferenceAttributes); 
+				AddLocationReferenceAttributes(referenceId,locationReferenceAttributes); 
 			}
 			catch
 			{

@@ -7,10 +7,7 @@ using System.Security.Principal;
 using System.Collections;
 using ADODB;
 using System.Runtime.InteropServices;
-using com.solralio.scm.rfid.data.RFIDDataAccessLayer;
-using com.solralio.scm.rfid.DataInterface;
 using Globeranger.ExpansionPacks.EPC.Data;
-using Globeranger.Utilities;
 
 namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 {
