@@ -7,7 +7,7 @@ using Plugin = com.solralio.scm.rfid.data.CustomEpcDataAcessLayer.CustomEpcDataA
 namespace BackEnd.Tests
 {
 	// The plug-in as GlobeRanger's host uses it: master data maintenance.
-	public class CustomEpcDataAcessLayerTests
+	public partial class CustomEpcDataAcessLayerTests
 	{
 		private readonly Plugin m_oPlugin = new Plugin();
 

@@ -32,25 +32,30 @@ namespace BackEnd.Tests
 			return Db.Text("select count(*) filter (where ContainerType = 5) || '/' || count(*) filter (where ContainerType = 10) || '/' || count(*) filter (where ContainerType = 15) from ContainerDetail where OrderID = " + i_lOrderId);
 		}
 
+		// Containers, quantities and top-level containers by type; each child sits in a parent of the level above
+		// that has children, on the same line.
 		[Theory]
-		[InlineData(RFIDConstants.EXPLODE_PALLETS_CASES_EACHES, "2/0/0")]
-		[InlineData(RFIDConstants.EXPLODE_PALLETS_CASES, "2/5/0")]
-		[InlineData(RFIDConstants.EXPLODE_PALLETS_EACHES, "2/4/0")]
-		[InlineData(RFIDConstants.EXPLODE_CASES_EACHES, "0/5/0")]
-		[InlineData(RFIDConstants.EXPLODE_EACHES, "0/0/25")]
-		[InlineData(RFIDConstants.EXPLODE_CASES, "0/5/25")]
-		[InlineData(RFIDConstants.EXPLODE_PALLETS, "2/4/20")]
-		[InlineData(RFIDConstants.EXPLODE_PALLETS_CASE, "2/5/25")]
-		public void ExplodeContents_BuildsTheContainersOfEachExplosionType(int i_iExplosionType, string i_sPalletsCasesEaches)
+		[InlineData(RFIDConstants.EXPLODE_PALLETS_CASES_EACHES, "2/0/0 20/0/0 2")]
+		[InlineData(RFIDConstants.EXPLODE_PALLETS_CASES, "2/5/0 20/25/0 3")]
+		[InlineData(RFIDConstants.EXPLODE_PALLETS_EACHES, "2/4/0 20/20/0 2")]
+		[InlineData(RFIDConstants.EXPLODE_CASES_EACHES, "0/5/0 0/25/0 5")]
+		[InlineData(RFIDConstants.EXPLODE_EACHES, "0/0/25 0/0/25 25")]
+		[InlineData(RFIDConstants.EXPLODE_CASES, "0/5/25 0/25/25 5")]
+		[InlineData(RFIDConstants.EXPLODE_PALLETS, "2/4/20 20/20/20 2")]
+		[InlineData(RFIDConstants.EXPLODE_PALLETS_CASE, "2/5/25 20/25/25 3")]
+		public void ExplodeContents_BuildsTheContainersOfEachExplosionType(int i_iExplosionType, string i_sExpected)
 		{
 			long lLineId, lProductId, lCompanyId;
 			long lOrderId = NewOrder(false, 25, 10, 5, out lLineId, out lProductId, out lCompanyId);
 			Assert.Null(new Explode().ExplodeContents(lOrderId, -1, false, i_iExplosionType));
-			Assert.Equal(i_sPalletsCasesEaches, Counts(lOrderId));
+			Assert.Equal(i_sExpected, Counts(lOrderId) + " " + Db.Text("select coalesce(sum(Quantity) filter (where ContainerType = 5), 0) || '/' || coalesce(sum(Quantity) filter (where ContainerType = 10), 0) || '/' || " +
+				"coalesce(sum(Quantity) filter (where ContainerType = 15), 0) || ' ' || count(*) filter (where ParentId = -1) from ContainerDetail where OrderID = " + lOrderId));
+			Assert.Equal(0, Db.Long("select count(*) from ContainerDetail c left join ContainerDetail p on p.Id = c.ParentId and p.OrderLineID = c.OrderLineID " +
+				"and p.ContainerType = c.ContainerType - 5 and p.HasChildren = 1 where c.OrderID = " + lOrderId + " and c.ParentId <> -1 and p.Id is null"));
 		}
 
 		[Fact]
-		public void ExplodeContents_LinksChildrenToTheirParentsAndExplodesALineOnce()
+		public void ExplodeContents_ExplodesOnlyTheGivenLineAndOnlyOnce()
 		{
 			long lLineId, lProductId, lCompanyId;
 			long lOrderId = NewOrder(false, 25, 10, 5, out lLineId, out lProductId, out lCompanyId);
@@ -58,9 +63,6 @@ namespace BackEnd.Tests
 			Assert.Null(new Explode().ExplodeContents(lOrderId, lLineId, true, RFIDConstants.EXPLODE_PALLETS));
 			Assert.Null(new Explode().ExplodeContents(lOrderId, lLineId, true, RFIDConstants.EXPLODE_PALLETS));
 			Assert.Equal("2/4/20", Counts(lOrderId));
-			// every case sits on a pallet and every each in a case of the same line; parents say they have children
-			Assert.Equal(0, Db.Long("select count(*) from ContainerDetail c left join ContainerDetail p on p.Id = c.ParentId and p.OrderLineID = c.OrderLineID " +
-				"and p.ContainerType = c.ContainerType - 5 and p.HasChildren = 1 where c.OrderID = " + lOrderId + " and c.ContainerType > 5 and p.Id is null"));
 			Assert.Equal(0, Db.Long("select count(*) from ContainerDetail where OrderLineID = " + lOtherLineId));
 		}
 

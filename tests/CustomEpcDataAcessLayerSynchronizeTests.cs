@@ -2,22 +2,12 @@ using System;
 using System.Data;
 using com.solralio.scm.rfid.common;
 using Xunit;
-using Plugin = com.solralio.scm.rfid.data.CustomEpcDataAcessLayer.CustomEpcDataAcessLayer;
 
 namespace BackEnd.Tests
 {
 	// The plug-in as GlobeRanger's host uses it for the back end's data and the readers' tags.
-	public class SynchronizeTests
+	public partial class CustomEpcDataAcessLayerTests
 	{
-		private readonly Plugin m_oPlugin = new Plugin();
-
-		public SynchronizeTests()
-		{
-			m_oPlugin.InitializeConnection(Db.Settings);
-		}
-
-		private static string Unique(string i_sName) { return i_sName + "-" + Guid.NewGuid().ToString("N").Substring(0, 8); }
-
 		private static Company NewCompanyMessage(int i_iAction, string i_sName, string i_sCity)
 		{
 			Company oCompany = new Company();
