@@ -12,7 +12,7 @@ using Stubs;
 
 namespace ADODB
 {
-	public enum CursorLocationEnum { adUseServer = 2, adUseClient = 3 }
+	public enum CursorLocationEnum { adUseClient = 3 }
 	public enum CursorTypeEnum { adOpenForwardOnly = 0 }
 	public enum LockTypeEnum { adLockBatchOptimistic = 4 }
 	public enum AffectEnum { adAffectAll = 3 }
