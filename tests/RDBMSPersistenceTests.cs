@@ -289,6 +289,10 @@ namespace BackEnd.Tests
 
 			Assert.Equal("3074257BF7194E4000001A85|10|2", Db.Text("select max(EpcContainerId) || '|' || max(Status) || '|' || count(*) from ContainerDetail where ContainerID = 'HOST-" + lOrderId + "' and HumanReadableTag like 'urn:%'"));
 			Assert.Equal("10|10", Db.Text("select l.LineStatus || '|' || h.OrderStatus from RFIDOrderLine l join RFIDOrderHeader h on h.Id = l.OrderID where h.Id = " + lOtherOrderId));
+
+			long lPalletId = Db.Long("select Id from ContainerDetail where OrderID = " + lOrderId);
+			Db.Persistence().UpdateEPCContainerId(5, lProductId, lCompanyId, lOrderId, lLineId, lPalletId, new string[] { "3074257BF7194E4000001A86" }, new string[] { "urn:epc:tag:sgtin-96:0.0614141.812345.6790" });
+			Assert.Equal("3074257BF7194E4000001A86", Db.Text("select EpcContainerId from ContainerDetail where Id = " + lPalletId));
 		}
 
 		[Fact]

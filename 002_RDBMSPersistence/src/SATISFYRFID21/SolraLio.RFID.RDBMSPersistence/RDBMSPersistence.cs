@@ -1778,7 +1778,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 			string			sContainerId = "";
 			int				lContainerType = (int)i_lContainerType;
 			bool			bFromBackend = false;
-			bool			bContSpecific = false;
+			bool			bContSpecific = i_lContainerID != -1;
 			int				lStatus = 0;
 			string			sSQLString = "";
 			string			sOrderRelated = "";
