@@ -216,7 +216,7 @@ namespace BackEnd.Tests
 			o_iCompanyId = NewCompany();
 			o_iTypeId = NewLocationReferenceType(o_iCompanyId);
 			string sName = Unique("Door");
-			m_oPlugin.AddLocationReference(o_iCompanyId, o_iTypeId, sName, "", "96", "64");
+			m_oPlugin.AddLocationReference(o_iCompanyId, o_iTypeId, sName, "2024-04-01", "96", "64");
 			return Id("LocationReference", "LocationReferenceName", sName);
 		}
 
@@ -225,8 +225,9 @@ namespace BackEnd.Tests
 		{
 			int iCompanyId, iTypeId;
 			int iId = NewLocationReference(out iCompanyId, out iTypeId);
-			m_oPlugin.UpdateLocationReference(iId, iCompanyId, iTypeId, "Door 7", "", "196", "164");
-			Assert.Equal(new string[] { iCompanyId.ToString(), iId.ToString(), iTypeId.ToString(), "Door 7", "", "196", "164" }, m_oPlugin.FetchLocationReference(iId));
+			Assert.Equal(new DateTime(2024, 4, 1).ToString(), m_oPlugin.FetchLocationReference(iId)[4]);
+			m_oPlugin.UpdateLocationReference(iId, iCompanyId, iTypeId, "Door 7", "2024-05-01", "196", "164");
+			Assert.Equal(new string[] { iCompanyId.ToString(), iId.ToString(), iTypeId.ToString(), "Door 7", new DateTime(2024, 5, 1).ToString(), "196", "164" }, m_oPlugin.FetchLocationReference(iId));
 			m_oPlugin.DeleteLocationReference(new int[] { iId });
 			Assert.Equal(0, Db.Long("select count(*) from LocationReference where Id = " + iId));
 		}

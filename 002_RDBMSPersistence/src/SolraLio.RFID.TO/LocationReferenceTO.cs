@@ -17,5 +17,6 @@ namespace com.solralio.scm.rfid.to
 		public long GetLocationReferenceNum96() { return GetLong("LocationReferenceNum96"); }
 		public void SetLocationReferenceTypeId(int i_iLocationReferenceTypeId) { Set("LocationReferenceTypeId", i_iLocationReferenceTypeId); }
 		public int GetLocationReferenceTypeId() { return GetInt("LocationReferenceTypeId"); }
+		public void SetEffectiveDate(System.DateTime i_oEffectiveDate) { Set("EffectiveDate", i_oEffectiveDate); }
 	}
 }

@@ -519,6 +519,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 				locationReferenceTO.SetLocationReferenceName(locationReferenceName);
 				if(System.Globalization.CultureInfo.InvariantCulture.CompareInfo.Compare(effectiveDate.Trim(),"") != 0)
 				{
+					locationReferenceTO.SetEffectiveDate(DateTime.Parse(effectiveDate, CultureInfo.InvariantCulture));
 				}
 				locationReferenceTO.SetLocationReferenceNum96(Convert.ToInt64(locationReferenceNum96));
 				locationReferenceTO.SetLocationReferenceNum64(Convert.ToInt64(locationReferenceNum64));
@@ -598,6 +599,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 				locationReferenceTO.SetLocationReferenceName(locationReferenceName);
 				if(System.Globalization.CultureInfo.InvariantCulture.CompareInfo.Compare(effectiveDate.Trim(),"") != 0)
 				{
+					locationReferenceTO.SetEffectiveDate(DateTime.Parse(effectiveDate, CultureInfo.InvariantCulture));
 				}
 				locationReferenceTO.SetLocationReferenceNum96(Convert.ToInt64(locationReferenceNum96));
 				locationReferenceTO.SetLocationReferenceNum64(Convert.ToInt64(locationReferenceNum64));
