@@ -106,7 +106,7 @@ namespace BackEnd.Tests
 			string sNew = Unique("Co"), sOld = Unique("Co"), sGone = Unique("Co");
 			m_oPlugin.SynchronizeCompanies(AllCompanyFields(), new Company[] { NewCompanyMessage(10, sOld, "Austin"), NewCompanyMessage(10, sGone, "Austin") });
 			bool[] abReply = m_oPlugin.SynchronizeCompanies(AllCompanyFields(), new Company[] { NewCompanyMessage(10, sNew, "Dallas"), NewCompanyMessage(20, sOld, "Houston"), NewCompanyMessage(30, sGone, null) });
-			Assert.Equal(new bool[] { true, true, false }, abReply);
+			Assert.Equal(new bool[] { true, true, true }, abReply);
 			Assert.Equal("Dallas|0614141|000000001|5", Db.Text("select PrimaryCity || '|' || CompanyPrefix || '|' || SerialReferenceNext || '|' || PartitionValue from Company where CompanyName = '" + sNew + "'"));
 			Assert.Equal("Houston", Db.Text("select PrimaryCity from Company where CompanyName = '" + sOld + "'"));
 			Assert.Equal(0, Db.Long("select count(*) from Company where CompanyName = '" + sGone + "'"));
@@ -166,7 +166,11 @@ namespace BackEnd.Tests
 			Assert.Equal(new bool[] { true }, m_oPlugin.SynchronizeOrders(new OrderHeader[] { NewOrderMessage(20, sKey, 7) }));
 			m_oPlugin.SynchronizeOrders(new OrderHeader[] { NewOrderMessage(0, sKey, 7, NewLineMessage(30, "L2", sCompany, sProductCode)) });
 			Assert.Equal("L1", Db.Text("select string_agg(OrderLineNumber, ',') from RFIDOrderLine where OrderID = " + lOrderId));
-			m_oPlugin.SynchronizeOrders(new OrderHeader[] { NewOrderMessage(30, sKey, 7) });
+			Db.Scalar("update RFIDOrderHeader set OrderStatus = 20 where Id = " + lOrderId);
+			string sNewKey = Unique("ORD");
+			m_oPlugin.SynchronizeOrders(new OrderHeader[] { NewOrderMessage(0, sKey, 7), NewOrderMessage(10, sNewKey, 7, NewLineMessage(10, "L1", sCompany, sProductCode)) });
+			Assert.Equal("20,5", Db.Text("select string_agg(OrderStatus::text, ',' order by Id) from RFIDOrderHeader where ExternalOrderKey in ('" + sKey + "', '" + sNewKey + "')"));
+			Assert.Equal(new bool[] { true }, m_oPlugin.SynchronizeOrders(new OrderHeader[] { NewOrderMessage(30, sKey, 7) }));
 			Assert.Equal(0, Db.Long("select count(*) from RFIDOrderHeader where Id = " + lOrderId) + Db.Long("select count(*) from RFIDOrderLine where OrderID = " + lOrderId) + Db.Long("select count(*) from ContainerDetail where OrderID = " + lOrderId));
 		}
 

@@ -3,7 +3,7 @@ using System;
 namespace com.solralio.scm.rfid.common
 {
 	// What the back end hands the Synchronize* methods of the data-access plug-in.
-	// m_lAction: 10 add, 20 update, 30 delete (0: add or update as found).
+	// m_lAction: 10 add, 20 update, 30 delete (0: do nothing; an order still syncs its lines).
 
 	public class OrderHeader
 	{

@@ -376,6 +376,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                 {
                     lCompanyId = GetCompanyId(i_oCompanies[iCounter].m_sCompanyName);
                     DeleteCompany(lCompanyId);
+                    aReplyFlags[iCounter] = true;
                 }
             }
             return aReplyFlags;
@@ -413,6 +414,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             for (iCounter = 0; iCounter < i_oOrders.Length; iCounter++)
             {
                 lOrderId = 0;
+                bExists = false;
+                bHasAddedLine = false;
                 string sExternalOrderKey = EscapeXml(i_oOrders[iCounter].m_sExternalOrderKey);
                 oListRequest.m_sFilterXml =
                     "<l><op>and</op>" +
@@ -458,6 +461,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                         DeleteRFIDContainer(lOrderId);
                         DeleteRFIDOrderLine(lOrderId);
                         DeleteRFIDOrder(lOrderId);
+                        aReplyFlags[iCounter] = true;
                     }
                     catch (Exception)
                     {
