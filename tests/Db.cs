@@ -29,14 +29,18 @@ namespace BackEnd.Tests
 
 		public static RDBMSPersistence Persistence() { return new RDBMSPersistence(); }
 
+		public static NpgsqlConnection Connection()
+		{
+			NpgsqlConnection oConnection = new NpgsqlConnection(string.Format("Host={0};Port={1};Database={2};Username={3};Password={4}",
+				Settings["data source"], Settings["port"], Settings["database"], Settings["user id"], Settings["password"]));
+			oConnection.Open();
+			return oConnection;
+		}
+
 		public static object Scalar(string i_sSql)
 		{
-			using (NpgsqlConnection oConnection = new NpgsqlConnection(string.Format("Host={0};Port={1};Database={2};Username={3};Password={4}",
-				Settings["data source"], Settings["port"], Settings["database"], Settings["user id"], Settings["password"])))
-			{
-				oConnection.Open();
+			using (NpgsqlConnection oConnection = Connection())
 				return new NpgsqlCommand(i_sSql, oConnection).ExecuteScalar();
-			}
 		}
 
 		// Runs an insert and answers the new row's id.

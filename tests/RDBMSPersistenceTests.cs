@@ -1,6 +1,9 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Threading;
+using System.Threading.Tasks;
+using Npgsql;
 using com.solralio.scm.rfid.common;
 using com.solralio.scm.rfid.to;
 using Xunit;
@@ -189,6 +192,14 @@ namespace BackEnd.Tests
 			oDataSet.Tables[0].Rows[0]["Quantity"] = 8.0;
 			Db.Persistence().DeleteChildRowsAndUpdate(oDataSet, new long[] { lPalletId }, new string[] { "delete from ContainerDetail where ParentId in (", sSql });
 			Assert.Equal("1|8", Db.Text("select count(*) || '|' || max(Quantity) from ContainerDetail where OrderID = " + lOrderId));
+
+			// a row changed by another user since it was read: the conflict is raised and nothing is deleted or saved
+			Db.Insert("insert into ContainerDetail (OrderID, ParentId, ContainerType, Status) values (" + lOrderId + ", " + lPalletId + ", 10, 5)");
+			oDataSet = Db.Persistence().GetDataSetFromQuery(sSql);
+			oDataSet.Tables[0].Rows[0]["Quantity"] = 9.0;
+			Db.Scalar("update ContainerDetail set Quantity = 7 where Id = " + lPalletId);
+			Assert.Throws<DBConcurrencyException>(() => Db.Persistence().DeleteChildRowsAndUpdate(oDataSet, new long[] { lPalletId }, new string[] { "delete from ContainerDetail where ParentId in (", sSql }));
+			Assert.Equal("2|7", Db.Text("select count(*) || '|' || max(Quantity) from ContainerDetail where OrderID = " + lOrderId));
 		}
 
 		[Fact]
@@ -205,6 +216,10 @@ namespace BackEnd.Tests
 			// the template's variables are read once and then taken from the cache
 			Db.Scalar("delete from LabelVariable where LabelId = " + iTemplate);
 			Assert.Equal(2, Db.Persistence().GetPrinterData(iTemplate, sSql, new string[] { "OrderId" }, new string[] { lOrderId.ToString() }).Length);
+
+			// one container by its id alone
+			long lCaseId = Db.Long("select Id from ContainerDetail where ContainerType = 10 and OrderID = " + lOrderId);
+			Assert.Equal(new string[] { asData[1] }, Db.Persistence().GetPrinterData(iTemplate, sSql, new string[] { "ContainerId" }, new string[] { lCaseId.ToString() }));
 		}
 
 		[Fact]
@@ -233,6 +248,30 @@ namespace BackEnd.Tests
 			Assert.True(Db.Persistence().AutoIncrementCompany(lCompanyId, 10, "SSCC96", ref iIndex, ref sPrefix, ref iExtension, ref sValue, ref sError));
 			Assert.Equal("3|0614141|000000100", iIndex + "|" + sPrefix + "|" + sValue);
 			Assert.Equal("000000110", Db.Text("select SerialReferenceNext from Company where Id = " + lCompanyId));
+		}
+
+		[Fact]
+		public void AutoIncrementCompany_RetriesFromTheValueThatAConcurrentUpdateSaved()
+		{
+			long lCompanyId = NewCompany("0614141", "000000100", "000000200");
+			Task<string> oAllocation;
+			using (NpgsqlConnection oOther = Db.Connection())
+			{
+				NpgsqlTransaction oTransaction = oOther.BeginTransaction();
+				new NpgsqlCommand("update Company set SerialReferenceNext = '000000150' where Id = " + lCompanyId, oOther, oTransaction).ExecuteNonQuery();
+				oAllocation = Task.Run(() =>
+				{
+					int iIndex = 0, iExtension = 0;
+					string sPrefix = null, sValue = null, sError = null;
+					return Db.Persistence().AutoIncrementCompany(lCompanyId, 10, "SSCC96", ref iIndex, ref sPrefix, ref iExtension, ref sValue, ref sError) + "|" + sValue;
+				});
+				// the allocation has read the row and waits for the other user's lock
+				for (int i = 0; i < 100 && Db.Long("select count(*) from pg_stat_activity where wait_event_type = 'Lock'") == 0; i++)
+					Thread.Sleep(50);
+				oTransaction.Commit();
+			}
+			Assert.Equal("True|000000150", oAllocation.Result);
+			Assert.Equal("000000160", Db.Text("select SerialReferenceNext from Company where Id = " + lCompanyId));
 		}
 
 		[Fact]

@@ -8,6 +8,7 @@ using System.Xml;
 using com.solralio.scm.rfid.to;
 using com.solralio.scm.rfid.common;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 {
@@ -92,6 +93,8 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 		private string ProcessOrderBy(string i_sOrderBy)
 		{
 			string sReplace = i_sOrderBy;			
+			if (!Regex.IsMatch(i_sOrderBy, @"^\w+\.\w+(\s+(asc|desc))?\s*(,\w+\.\w+(\s+(asc|desc))?\s*)*$", RegexOptions.IgnoreCase))
+				throw new ArgumentException("Invalid order by: " + i_sOrderBy);
 			// split the selection values on the basis of ","
 			string[] asSelects = SplitString(i_sOrderBy,',');
 			for(int iCnt=0;iCnt< asSelects.Length;iCnt++)
@@ -162,6 +165,8 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
          */
 		private string CreateJoin(string[] i_sValues, string i_sFrom, string i_sJoinType)
 		{
+			if (!Regex.IsMatch(i_sJoinType.Trim(), @"^((inner|(left|right|full)(\s+outer)?)\s+)?join$", RegexOptions.IgnoreCase))
+				throw new ArgumentException("Invalid join type: " + i_sJoinType);
 			return " " + i_sJoinType.Trim() + " "+ i_sValues[0].Substring(0,i_sValues[0].Length-2)+
 				" on " + i_sFrom + "." + i_sValues[2] + " = "+ i_sValues[0].Substring(0,i_sValues[0].Length-2)+"." + i_sValues[3];
 		}
@@ -248,16 +253,17 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
                 sSelectSql = "select "+ sAssociation+" from "+ sFrom +" "+ sJoin + sWhere + sOrderClause;
             else
 			{	
+				int iPageCount = Convert.ToInt32(i_oRequest.m_sPageCount);
     			switch(m_oConnection.GetDBType().ToLower())
 				{
 					case "oracle":
-                        sSelectSql = "select * from (select "+ sAssociation+" from "+ sFrom +" "+ sJoin + sWhere + " " + sOrderClause + ") where (rownum <= '"+i_oRequest.m_sPageCount+"')";
+                        sSelectSql = "select * from (select "+ sAssociation+" from "+ sFrom +" "+ sJoin + sWhere + " " + sOrderClause + ") where (rownum <= '"+iPageCount+"')";
 						break;
 					case "db2":
-						sSelectSql = "select "+ sAssociation+" from "+ sFrom +" "+ sJoin + sWhere + sOrderClause + " fetch first "+i_oRequest.m_sPageCount+" rows only";
+						sSelectSql = "select "+ sAssociation+" from "+ sFrom +" "+ sJoin + sWhere + sOrderClause + " fetch first "+iPageCount+" rows only";
 						break;
 					default:
-						sSelectSql = "select top "+ i_oRequest.m_sPageCount+" "+ sAssociation+" from "+ sFrom +" "+ sJoin + sWhere + sOrderClause;						
+						sSelectSql = "select top "+ iPageCount+" "+ sAssociation+" from "+ sFrom +" "+ sJoin + sWhere + sOrderClause;						
 						break;
 				}
 			}
@@ -505,13 +511,19 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 				sSelect = "select "+ asSelects[0]+ " from "+ sFrom +" "+ sJoin + " " + sWhereClause;
 				OleDbConnection oConnection = GetConnection();
 			oConnection.Open();
+			try
+			{
 			OleDbCommand oCommand = new OleDbCommand(sSelect,oConnection);
 			ListAddParameters(oCommand,oParameterValues);
 			if ((oCommand.ExecuteScalar().Equals(DBNull.Value)))
 			  dRetValue = 0;
 		    else
                 dRetValue = Convert.ToDouble(oCommand.ExecuteScalar());
+			}
+			finally
+			{
 			oConnection.Close();
+			}
 			return dRetValue;
 			}
 			catch
@@ -581,13 +593,19 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 				
 				OleDbConnection oConnection = GetConnection();
 			oConnection.Open();
+			try
+			{
 			OleDbCommand oCommand = new OleDbCommand(sSelect,oConnection);
 			ListAddParameters(oCommand,oParameterValues);
 			if ((oCommand.ExecuteScalar().Equals(DBNull.Value)))
 			  lRetValue = 0;
 		    else
                 lRetValue = Convert.ToInt64(oCommand.ExecuteScalar());
+			}
+			finally
+			{
 			oConnection.Close();
+			}
 			return lRetValue;
 			}
 			catch
@@ -651,8 +669,14 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 				AddInsertParameters(i_oTO,oCommand);
 				oCommand.Connection = oConnection;
 				oConnection.Open();
+				try
+				{
 				int iRetVal = oCommand.ExecuteNonQuery();				
+				}
+				finally
+				{
 				oConnection.Close();
+				}
 			}
 			catch (DataException)
 			{
@@ -686,8 +710,14 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 			AddUpdateParameters(i_oTO,oCommand);
 			oCommand.Connection = oConnection;			
 			oConnection.Open();
+			try
+			{
 			iRetVal = oCommand.ExecuteNonQuery();
+			}
+			finally
+			{
 			oConnection.Close();
+			}
 			return iRetVal;
 		}
 
@@ -782,10 +812,16 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
             sDelete = "Delete from " + sFrom + " where " + sWhereClause;
             OleDbConnection oConnection = GetConnection();
 		    oConnection.Open();
+		    try
+		    {
 		    OleDbCommand oCommand = new OleDbCommand(sDelete,oConnection);
 		    ListAddParameters(oCommand,oParameterValues);
 	        oCommand.ExecuteNonQuery();
+		    }
+		    finally
+		    {
             oConnection.Close();
+		    }
         }
 
         /*
@@ -1124,9 +1160,15 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 			oCommand.CommandText = strQuerytoExeucute;
 			oCommand.Connection = oConnection;
 			oConnection.Open();
+			try
+			{
 			int iRetVal = oCommand.ExecuteNonQuery();
-			oConnection.Close();
             return iRetVal;
+			}
+			finally
+			{
+			oConnection.Close();
+			}
         }
 
         /// <summary>
@@ -1213,10 +1255,12 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
                         break;
                     case "ContainerId":
                         bContIdFound = true;
-                        sActualSql  = new StringBuilder(CaseInsensitiveReplace(sActualSql.ToString(),"id=?","id=" + Convert.ToInt64(i_aValues[i]) + " "));
+                        sActualSql  = new StringBuilder(Regex.Replace(sActualSql.ToString(),@"(?<!\w)id=\?","id=" + Convert.ToInt64(i_aValues[i]) + " ",RegexOptions.IgnoreCase));
                         break;
                 }
             }
+            if (!bOrderIdFound)
+                sActualSql  = new StringBuilder(CaseInsensitiveReplace(sActualSql.ToString(),"orderid=?", "orderid <> 0 "));
             if (!bLineIdFound)
                 sActualSql  = new StringBuilder(CaseInsensitiveReplace(sActualSql.ToString(),"orderlineid=?", "orderlineid <> 0 "));
             if (!bContIdFound)
@@ -1349,6 +1393,8 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
             }
             catch (DBConcurrencyException)
             {
+                oTransaction.Rollback();
+                throw;
             }
             catch (Exception e)
             {
@@ -1447,6 +1493,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 				try
 				{
 					oConnection.Open();						
+					oDataSet.Clear();
 					oTransaction = oConnection.BeginTransaction(IsolationLevel.RepeatableRead);
 					oDataAdapter.SelectCommand.Transaction= oTransaction; 
 					oDataAdapter.UpdateCommand.Transaction = oTransaction;
@@ -1509,6 +1556,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 						return false;
 					}
 					oDataSet.Tables[0].Rows[0]["SERIALREFERENCENEXT"] = sEnd;
+					oDataAdapter.UpdateCommand.Parameters.Clear();
 					oDataAdapter.UpdateCommand.Parameters.Add("@1",sEnd);
 					oDataAdapter.Update(oDataSet);
 					oTransaction.Commit();				
