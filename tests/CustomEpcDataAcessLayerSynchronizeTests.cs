@@ -113,6 +113,28 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void SynchronizeCompanies_RefusesADuplicatePrefixIndexAndADeleteThatFails()
+		{
+			string sIndex = (6000 + new Random().Next(999)).ToString();
+			string sFirst = Unique("Co"), sSecond = Unique("Co"), sOther = Unique("Co");
+			CompanyFields oFields = AllCompanyFields();
+			oFields.m_bCompanyPrefixIndex = true;
+			Company oFirst = NewCompanyMessage(10, sFirst, "Austin"), oSecond = NewCompanyMessage(10, sSecond, "Austin");
+			oFirst.m_sCompanyPrefixIndex = oSecond.m_sCompanyPrefixIndex = sIndex;
+			Assert.Equal(new bool[] { true, false, true }, m_oPlugin.SynchronizeCompanies(oFields, new Company[] { oFirst, oSecond, NewCompanyMessage(10, sOther, "Austin") }));
+			Company oUpdate = NewCompanyMessage(20, sOther, "Houston");
+			oUpdate.m_sCompanyPrefixIndex = sIndex;
+			Assert.Equal(new bool[] { false }, m_oPlugin.SynchronizeCompanies(oFields, new Company[] { oUpdate }));
+			Assert.Equal("1|0|Austin", Db.Text("select count(*) filter (where CompanyPrefixIndex = " + sIndex + ") || '|' || count(*) filter (where CompanyName = '" + sSecond + "') || '|' || max(PrimaryCity) filter (where CompanyName = '" + sOther + "') from Company"));
+
+			// a company that still has products is not deleted, and the rest of the batch goes on
+			string sCode;
+			string sCompany = SynchronizeCompanyAndProduct(out sCode);
+			Assert.Equal(new bool[] { false, true }, m_oPlugin.SynchronizeCompanies(AllCompanyFields(), new Company[] { NewCompanyMessage(30, sCompany, null), NewCompanyMessage(10, Unique("Co"), "Dallas") }));
+			Assert.Equal(1, Db.Long("select count(*) from Company where CompanyName = '" + sCompany + "'"));
+		}
+
+		[Fact]
 		public void SynchronizeProducts_AddsUpdatesDeletesAndRefusesUnknownCompanies()
 		{
 			string sCode;
@@ -174,6 +196,22 @@ namespace BackEnd.Tests
 			Assert.Equal(0, Db.Long("select count(*) from RFIDOrderHeader where Id = " + lOrderId) + Db.Long("select count(*) from RFIDOrderLine where OrderID = " + lOrderId) + Db.Long("select count(*) from ContainerDetail where OrderID = " + lOrderId));
 		}
 
+		[Fact]
+		public void SynchronizeOrders_ReopensEachValidatedLineAndFailsTheOrderOfALineThatFails()
+		{
+			string sProductCode;
+			string sCompany = SynchronizeCompanyAndProduct(out sProductCode);
+			string sKey = Unique("ORD");
+			m_oPlugin.SynchronizeOrders(new OrderHeader[] { NewOrderMessage(10, sKey, 7, NewLineMessage(10, "L1", sCompany, sProductCode), NewLineMessage(10, "L2", sCompany, sProductCode)) });
+			long lOrderId = Db.Long("select Id from RFIDOrderHeader where ExternalOrderKey = '" + sKey + "'");
+			Db.Scalar("update RFIDOrderLine set LineStatus = 15 where OrderID = " + lOrderId);
+			Assert.Equal(new bool[] { true }, m_oPlugin.SynchronizeOrders(new OrderHeader[] { NewOrderMessage(0, sKey, 7, NewLineMessage(20, "L1", sCompany, sProductCode), NewLineMessage(20, "L2", sCompany, sProductCode)) }));
+			Assert.Equal("10,10", Db.Text("select string_agg(LineStatus::text, ',' order by OrderLineNumber) from RFIDOrderLine where OrderID = " + lOrderId));
+
+			// a line without a company cannot be saved: its order is not reported as synchronized
+			Assert.Equal(new bool[] { false }, m_oPlugin.SynchronizeOrders(new OrderHeader[] { NewOrderMessage(0, sKey, 7, NewLineMessage(10, "L3", null, sProductCode)) }));
+		}
+
 		// An order of one line with containers given as type/status pairs; EPC tags "T<id>".
 		private static long NewOrder(bool i_bSyncWithHost, bool i_bCommissionEaches, out long o_lLineId, out long o_lProductId, out long o_lCompanyId, params int[] i_aiTypeAndStatus)
 		{
@@ -217,6 +255,12 @@ namespace BackEnd.Tests
 			// the other order's pallet of the same host container takes the tag of the first pallet tagged
 			Assert.Equal("E1", Tags(lOtherOrderId, "ContainerType = 5")[0]);
 			Assert.Equal("10|10|10", Statuses(lOtherOrderId));
+
+			// more containers waiting than tags read: as many are tagged as there are tags
+			long lThirdOrderId = NewOrder(false, false, out lLineId, out lProductId, out lCompanyId, 10, 5, 10, 5);
+			m_oPlugin.UpdateEPCContainerId(new string[] { "10", lProductId.ToString(), lCompanyId.ToString(), lThirdOrderId.ToString() }, new string[] { "E3" }, new string[] { "urn:3" });
+			Assert.Equal("E3", Tags(lThirdOrderId, "true")[0]);
+			Assert.Equal("10,5|10|10", Statuses(lThirdOrderId));
 		}
 
 		[Fact]
@@ -243,6 +287,18 @@ namespace BackEnd.Tests
 
 			Assert.Equal("25,25,25|15|20", Statuses(lOrderId));
 			Assert.Equal("10|5|5", Statuses(lOtherOrderId));
+
+			// tags of no known container change nothing
+			m_oPlugin.UpdateContainerStatus(new string[] { Unique("NONE") }, 20);
+			Assert.Equal("10|5|5", Statuses(lOtherOrderId));
+
+			// the second order's pallet has no line (-1): both orders' lines are completed
+			long lThirdLineId, lThirdProductId, lThirdCompanyId;
+			long lThirdOrderId = NewOrder(false, false, out lThirdLineId, out lThirdProductId, out lThirdCompanyId, 5, 10, 10, 10);
+			Db.Scalar("update ContainerDetail set OrderLineID = -1 where ContainerType = 5 and OrderID = " + lThirdOrderId);
+			m_oPlugin.UpdateContainerStatus(new string[] { Tags(lOtherOrderId, "true")[0], Tags(lThirdOrderId, "true")[0], Tags(lThirdOrderId, "true")[1] }, 20);
+			Assert.Equal("25|15|20", Statuses(lOtherOrderId));
+			Assert.Equal("25,25|15|20", Statuses(lThirdOrderId));
 		}
 
 		[Fact]
@@ -266,6 +322,14 @@ namespace BackEnd.Tests
 			long lOrderId = NewOrder(false, false, out lLineId, out lProductId, out lCompanyId, 5, 10, 10, 10, 15, 5);
 			m_oPlugin.UpdateContainerStatusEx(Tags(lOrderId, "ContainerType < 15"), (int)RFIDStatus.Close);
 			Assert.Equal("25,25,25|15|20", Statuses(lOrderId));
+
+			// an order not synced with the host closed together with one that is: each keeps its own flags
+			long lSyncedLineId, lSyncedProductId, lSyncedCompanyId;
+			lOrderId = NewOrder(false, false, out lLineId, out lProductId, out lCompanyId, 5, 10, 15, 5);
+			long lSyncedOrderId = NewOrder(true, false, out lSyncedLineId, out lSyncedProductId, out lSyncedCompanyId, 5, 10);
+			m_oPlugin.UpdateContainerStatusEx(new string[] { Tags(lOrderId, "true")[0], Tags(lSyncedOrderId, "true")[0] }, (int)RFIDStatus.Close);
+			Assert.Equal("25,25|15|20", Statuses(lOrderId));
+			Assert.Equal("20|5|15", Statuses(lSyncedOrderId));
 		}
 
 		[Fact]

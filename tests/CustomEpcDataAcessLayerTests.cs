@@ -282,6 +282,8 @@ namespace BackEnd.Tests
 			int iId = NewContainer(out iCompanyId, out iTypeId);
 			m_oPlugin.UpdateContainer(iId, iCompanyId, iTypeId, "Bin 9", "196", "164");
 			Assert.Equal(new string[] { iCompanyId.ToString(), iId.ToString(), iTypeId.ToString(), "Bin 9", "196", "164" }, m_oPlugin.FetchContainer(iId));
+			m_oPlugin.UpdateContainer(iId, iCompanyId, iTypeId, "Bin 10", "", "");
+			Assert.Equal("Bin 10", m_oPlugin.FetchContainer(iId)[3]);
 			m_oPlugin.AddContainerAttributes(iId, new string[][] { new string[] { "k", "v" } });
 			m_oPlugin.DeleteContainer(new int[] { iId });
 			Assert.Equal(0, Db.Long("select count(*) from Container where Id = " + iId) + Db.Long("select count(*) from ContainerAttribute where ContainerId = " + iId));

@@ -18,6 +18,7 @@ namespace ADODB
 	public enum AffectEnum { adAffectAll = 3 }
 	public enum ExecuteOptionEnum { adExecuteNoRecords = 128 }
 	public enum ConnectModeEnum { adModeUnknown = 0 }
+	public enum ObjectStateEnum { adStateOpen = 1 }
 
 	public class Connection
 	{
@@ -35,6 +36,7 @@ namespace ADODB
 			return null;
 		}
 
+		public int State { get { return m_oConnection != null && m_oConnection.State == ConnectionState.Open ? (int)ObjectStateEnum.adStateOpen : 0; } }
 		public void Close() { m_oConnection.Close(); }
 	}
 
@@ -106,7 +108,13 @@ namespace ADODB
 			return oTable;
 		}
 
-		public void MoveFirst() { m_iPosition = 0; }
+		// As ADO, an empty recordset has no first record to move to.
+		public void MoveFirst()
+		{
+			if (m_oTable.Rows.Count == 0)
+				throw new InvalidOperationException("The recordset is empty: there is no first record.");
+			m_iPosition = 0;
+		}
 		public void MoveNext() { m_iPosition++; }
 
 		public void UpdateBatch(AffectEnum AffectRecords)

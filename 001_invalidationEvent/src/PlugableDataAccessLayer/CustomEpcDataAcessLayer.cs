@@ -220,8 +220,10 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                 containerTO.SetCompanyId(companyId);
                 containerTO.SetContainerTypeId(containerTypeId);
                 containerTO.SetContainerName(containerName);
-                containerTO.SetContainerNum96(Convert.ToInt64(containerNum96));
-                containerTO.SetContainerNum64(Convert.ToInt64(containerNum64));
+                if (containerNum96 != null && containerNum96.Trim() != "")
+                    containerTO.SetContainerNum96(Convert.ToInt64(containerNum96));
+                if (containerNum64 != null && containerNum64.Trim() != "")
+                    containerTO.SetContainerNum64(Convert.ToInt64(containerNum64));
                 containerTO.SetEditDate(System.DateTime.Now);
 
                 containerTO.SetEditWho(GetCurrentLoggedOnUser());
@@ -294,7 +296,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                 RDBMSPersistence rdbmsPersistence = new RDBMSPersistence();
 
                 dsAndAttributes = rdbmsPersistence.GetList(listRequest);
-                drAndAttributes = dsAndAttributes.Tables[0].Rows[0];
+                if (dsAndAttributes.Tables[0].Rows.Count > 0)
+                    drAndAttributes = dsAndAttributes.Tables[0].Rows[0];
                 if (drAndAttributes != null)
                 {
                     keyValuePair = new string[6];
@@ -914,7 +917,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                 RDBMSPersistence rdbmsPersistence = new RDBMSPersistence();
 
                 dsAndAttributes = rdbmsPersistence.GetList(listRequest);
-                drAndAttributes = dsAndAttributes.Tables[0].Rows[0];
+                if (dsAndAttributes.Tables[0].Rows.Count > 0)
+                    drAndAttributes = dsAndAttributes.Tables[0].Rows[0];
                 if (drAndAttributes != null)
                 {
                     keyValuePair = new string[6];
@@ -1061,7 +1065,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                 RDBMSPersistence rdbmsPersistence = new RDBMSPersistence();
 
                 dsAndAttributes = rdbmsPersistence.GetList(listRequest);
-                drAndAttributes = dsAndAttributes.Tables[0].Rows[0];
+                if (dsAndAttributes.Tables[0].Rows.Count > 0)
+                    drAndAttributes = dsAndAttributes.Tables[0].Rows[0];
                 if (drAndAttributes != null)
                 {
                     keyValuePair = new string[4];

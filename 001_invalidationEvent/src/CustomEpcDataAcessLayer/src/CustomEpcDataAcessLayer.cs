@@ -591,7 +591,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             {
                 if (oStowsoDS.Tables[0].Rows.Count > 0)
                 {
-                    for (; i < oStowsoDS.Tables[0].Rows.Count; i++)
+                    for (; i < oStowsoDS.Tables[0].Rows.Count && i < i_aTags.Length; i++)
                     {
                         //Updates the respective tag based on available tags on the HHT
                         lContainerId = Convert.ToInt64(oStowsoDS.Tables[0].Rows[i]["Id"]);
@@ -777,6 +777,9 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             int iContainerStatus = 0;
             bool bFlagToSyncWithHost = false;
             bool bCommissionEachesFlag = false;
+            bool bPrevFlagToSyncWithHost = false;
+            bool bPrevCommissionEachesFlag = false;
+            int iPrevContainerStatus = 0;
             DataSet oContainerDataSet;
             //Build the query to fetch the Container ID, coresponding LineID, order ID and the order flags.
             System.Text.StringBuilder oContainerInfoTOBuilder = new System.Text.StringBuilder();
@@ -841,18 +844,18 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                                 //Set the each status on closure of the previous line
                                 if (lPrevOrderLineId != -1)
                                 {
-                                    if (!bCommissionEachesFlag)
-                                        oPersistence.UpdateEachStatus(lPrevOrderLineId, iContainerStatus);
+                                    if (!bPrevCommissionEachesFlag)
+                                        oPersistence.UpdateEachStatus(lPrevOrderLineId, iPrevContainerStatus);
                                 }
                                 //Update the Order Line Status  
-                                if (!bFlagToSyncWithHost && lPrevOrderLineId != -1)
+                                if (!bPrevFlagToSyncWithHost && lPrevOrderLineId != -1)
                                     if(AllChildrenClosed(lPrevOrderLineId))
                                         UpdateOrderLineStatus(lPrevOrderLineId, (int)RFIDStatus.Validate);
 
                                 //Update the Order Status once all lines have been closed
                                 if (lPrevOrderId != lOrderId)
                                 {
-                                    if(bFlagToSyncWithHost)
+                                    if(bPrevFlagToSyncWithHost)
                                     {
                                         if (AllChildrenValidated(lPrevOrderId))
                                             UpdateOrderStatus(lPrevOrderId, (int)RFIDStatus.Validate);
@@ -862,10 +865,13 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                                 }
                             }
                         }
-                    //Initialize both to current Id before next record is evaluated, next container attached to different line
-                    //or order will change PrevLineId and PrevOrderId 
+                    //Initialize both to current Id, with the order's flags and status, before next record is evaluated,
+                    //next container attached to different line or order will change PrevLineId and PrevOrderId 
                         lPrevOrderLineId = lOrderLineId;
                         lPrevOrderId = lOrderId;
+                        bPrevFlagToSyncWithHost = bFlagToSyncWithHost;
+                        bPrevCommissionEachesFlag = bCommissionEachesFlag;
+                        iPrevContainerStatus = iContainerStatus;
                     }
                 }
                 if (i_lStatus == (int)RFIDStatus.Close)

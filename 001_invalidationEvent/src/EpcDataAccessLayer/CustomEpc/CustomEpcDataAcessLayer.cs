@@ -190,7 +190,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 					rs.CursorLocation = ADODB.CursorLocationEnum.adUseClient;
 					rs.Open(query.ToString(), oADO, ADODB.CursorTypeEnum.adOpenForwardOnly, ADODB.LockTypeEnum.adLockBatchOptimistic, 0);
 
-					rs.MoveFirst();
+					if (rs.RecordCount > 0)
+						rs.MoveFirst();
 
 					while (!rs.EOF)
 					{
@@ -232,9 +233,15 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 				}
 				catch (Exception e)
 				{
+					if (oADO != null && oADO.State == (int)ADODB.ObjectStateEnum.adStateOpen)
+						oADO.Close();
 					throw e;
 				}
 			}
+
+			// no scanned tag is a known container: nothing to update
+			if (oOrderIds.Count == 0)
+				return;
 
 			//if it is a tote
 			if (!bIsPack)
@@ -255,6 +262,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 				}
 				catch (Exception e)
 				{
+					if (oADO.State == (int)ADODB.ObjectStateEnum.adStateOpen)
+						oADO.Close();
 					throw e;
 				}
 			}	
@@ -262,13 +271,12 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 			if (!bIsFulfillment)
 			{
 				// if all containers for the line are complete, complete the line
-				sSQL = "UPDATE RFIDORDERLINE SET LINESTATUS = 15 WHERE (";
+				// containers of no line (-1) are left out; ID = -1 matches no line
+				sSQL = "UPDATE RFIDORDERLINE SET LINESTATUS = 15 WHERE (ID = -1";
 				for (i = 0; i < oLineIds.Count; i++)
 					if (!oLineIds[i].ToString().Equals("-1"))
 					{
-						sSQL = sSQL + "ID = " + oLineIds[i].ToString();
-						if ((i != (oLineIds.Count - 1)) && !oLineIds[i+1].ToString().Equals("-1"))
-							sSQL += " OR ";
+						sSQL = sSQL + " OR ID = " + oLineIds[i].ToString();
 					}
 				sSQL += ") AND NOT EXISTS (SELECT ID FROM CONTAINERDETAIL WHERE ORDERID = RFIDORDERLINE.ORDERID AND ORDERLINEID = RFIDORDERLINE.ID AND STATUS < 20)";
 
@@ -280,6 +288,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 				}
 				catch (Exception e)
 				{
+					if (oADO.State == (int)ADODB.ObjectStateEnum.adStateOpen)
+						oADO.Close();
 					throw e;
 				}
 			}	// fulfillment
@@ -318,6 +328,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 			}
 			catch (Exception e)
 			{
+				if (oADO.State == (int)ADODB.ObjectStateEnum.adStateOpen)
+					oADO.Close();
 				throw e;
 			}
 

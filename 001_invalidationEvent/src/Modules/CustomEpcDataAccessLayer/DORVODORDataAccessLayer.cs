@@ -76,7 +76,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                     if (OptionalType != null)
                     {
                         if (OptionalType.Equals("CompanyPrefixIndex"))
-                            oCT.SetCompanyPrefixIndex(Int32.Parse(OptionalValue));
+                            oCT.SetCompanyPrefixIndex(Int64.Parse(OptionalValue));
 
                     } 
                     oCT.SetCompanyName(companyName.Trim());
@@ -130,7 +130,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                         }
                     }
 
-                if (i_sCompanyPrefix != null)
+                if (i_sCompanyPrefix != null && sResult == null)
                 {
                     sColumn = null;
                     procced = true;
@@ -146,7 +146,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                     if (i_sPrefixIndexValue != null && !i_sPrefixIndexValue.Trim().Equals(""))
                     {
                         if (i_bPrefixIndexValue)
-                            oCT.SetCompanyPrefixIndex(Int32.Parse(i_sPrefixIndexValue));
+                            oCT.SetCompanyPrefixIndex(Int64.Parse(i_sPrefixIndexValue));
 
                     } 
                     if (i_bCompanyName)
@@ -258,7 +258,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             StrBuilder.Append("<l><op>and</op><c><n>");
             StrBuilder.Append("CompanyTO.CompanyPrefixIndex");
             StrBuilder.Append("</n><op>eq</op><v>");
-            StrBuilder.Append(Int32.Parse(sCompanyPrefixIndex));
+            StrBuilder.Append(Int64.Parse(sCompanyPrefixIndex));
             StrBuilder.Append("</v></c><c><n>");
             StrBuilder.Append("CompanyTO.Id");
             StrBuilder.Append("</n><op>ne</op><v>");
@@ -290,7 +290,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             }
             catch
             {
-                return false;
+                throw;
             }
         }
 
@@ -419,7 +419,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                 RDBMSPersistence.RDBMSPersistence rdbmsPersistence = new RDBMSPersistence.RDBMSPersistence();
                 oDataSet = rdbmsPersistence.GetList(req);
 
-                oDataRow = oDataSet.Tables[0].Rows[0];
+                if (oDataSet.Tables[0].Rows.Count > 0)
+                    oDataRow = oDataSet.Tables[0].Rows[0];
                 if (oDataRow != null)
                 {
                     assettypes = new string[5];
@@ -755,7 +756,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                 RDBMSPersistence.RDBMSPersistence rdbmsPersistence = new RDBMSPersistence.RDBMSPersistence();
                 oDataSet = rdbmsPersistence.GetList(req);
 
-                oDataRow = oDataSet.Tables[0].Rows[0];
+                if (oDataSet.Tables[0].Rows.Count > 0)
+                    oDataRow = oDataSet.Tables[0].Rows[0];
                 if (oDataRow != null)
                 {
                     aReaders = new string[7];

@@ -19,10 +19,10 @@ internal class CultureHelper {
 		m_DualCultureHash = new Hashtable();
 
 		m_SingleCultureHash.Add(CultureInfo.InvariantCulture, Invariant);
-		m_SingleCultureHash.Add(CultureInfo.CurrentCulture, Current);
+		m_SingleCultureHash[CultureInfo.CurrentCulture] = Current;
 
-		m_DualCultureHash.Add(CultureInfo.InvariantCulture, Invariant);
-		m_DualCultureHash.Add(CultureInfo.CurrentCulture, Current);
+		m_DualCultureHash[new DictionaryEntry(CultureInfo.InvariantCulture, CultureInfo.CurrentCulture)] = Invariant;
+		m_DualCultureHash[new DictionaryEntry(CultureInfo.CurrentCulture, CultureInfo.InvariantCulture)] = Current;
 	}
 
 	public static CultureHelper Get(CultureInfo culture) {
@@ -36,10 +36,11 @@ internal class CultureHelper {
 
 	public static CultureHelper Get(CultureInfo culture, CultureInfo opposite) {
 		lock (m_DualCultureHash) {
-			if (!m_DualCultureHash.ContainsKey(culture))
-				m_DualCultureHash.Add(culture, new CultureHelper(culture, opposite));
+			DictionaryEntry key = new DictionaryEntry(culture, opposite);
+			if (!m_DualCultureHash.ContainsKey(key))
+				m_DualCultureHash.Add(key, new CultureHelper(culture, opposite));
 
-			return (CultureHelper)m_DualCultureHash[culture];
+			return (CultureHelper)m_DualCultureHash[key];
 		}
 	}
 

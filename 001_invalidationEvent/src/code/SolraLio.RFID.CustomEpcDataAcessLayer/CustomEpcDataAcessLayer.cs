@@ -729,7 +729,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 					}
 				}
 
-				if(!(i_sCompanyPrefix == null) && !(i_sCompanyPrefix.Trim() == ""))
+				if(!(i_sCompanyPrefix == null) && !(i_sCompanyPrefix.Trim() == "") && sReturn == null)
 				{
 					l_bIsCompanyPrefix = true;
 				}
@@ -858,7 +858,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 			StringBuilder filterXml = new StringBuilder();
 			filterXml.Append("<c><n>");
 			filterXml.Append("CompanyTO.CompanyPrefixIndex</n><op>eq</op><v>");
-			filterXml.Append(int.Parse(sOptionalValue));
+			filterXml.Append(Int64.Parse(sOptionalValue));
 			filterXml.Append("</v></c>");
 			listRequest.m_sFilterXml = filterXml.ToString();
 
@@ -881,7 +881,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 			}
 			catch
 			{
-				return false;
+				throw;
 			}
 
 		}

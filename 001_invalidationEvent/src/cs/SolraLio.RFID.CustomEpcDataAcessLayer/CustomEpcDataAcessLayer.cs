@@ -58,7 +58,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 					"LocationReferenceTO.LocationReferenceNum64";
 				RDBMSPersistence rdbmsPers = new RDBMSPersistence();
 				ds = rdbmsPers.GetList(request);
-				dr = ds.Tables[0].Rows[0];
+				if(ds.Tables[0].Rows.Count > 0)
+					dr = ds.Tables[0].Rows[0];
 				if(dr != null)
 				{
 					referenceInfo = new string[7];   
@@ -294,7 +295,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 
 				RDBMSPersistence rdbmsPers = new RDBMSPersistence();
 				ds = rdbmsPers.GetList(request);
-				dr = ds.Tables[0].Rows[0];
+				if(ds.Tables[0].Rows.Count > 0)
+					dr = ds.Tables[0].Rows[0];
 				if(dr != null)
 				{
 					locationReferenceTypeInfo = new string[4];   
@@ -613,7 +615,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 
 				RDBMSPersistence rdbmsPers = new RDBMSPersistence();
 				ds = rdbmsPers.GetList(request);
-				dr = ds.Tables[0].Rows[0];
+				if(ds.Tables[0].Rows.Count > 0)
+					dr = ds.Tables[0].Rows[0];
 				if(dr != null)
 				{
 					companyInfo = new string[18];
@@ -699,7 +702,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 					"ProductTO.SerialNumberNext";
 				RDBMSPersistence rdbmsPers = new RDBMSPersistence();
 				ds = rdbmsPers.GetList(request);
-				dr = ds.Tables[0].Rows[0];
+				if(ds.Tables[0].Rows.Count > 0)
+					dr = ds.Tables[0].Rows[0];
 				if(dr != null)
 				{
 					product = new string[12];

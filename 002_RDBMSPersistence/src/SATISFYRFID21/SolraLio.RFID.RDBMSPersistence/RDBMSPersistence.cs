@@ -1882,7 +1882,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 				oDataAdapter.Fill(oDataSet);
                 if (oDataSet.Tables[0].Rows.Count > 0)
                 {
-                    for (i = 0; i < oDataSet.Tables[0].Rows.Count; i++)
+                    for (i = 0; i < oDataSet.Tables[0].Rows.Count && i < i_aTags.Length; i++)
                     {
                         lContainerId = Convert.ToInt64(oDataSet.Tables[0].Rows[i]["Id"]);
                         sContainerId = oDataSet.Tables[0].Rows[i]["ContainerId"].ToString();

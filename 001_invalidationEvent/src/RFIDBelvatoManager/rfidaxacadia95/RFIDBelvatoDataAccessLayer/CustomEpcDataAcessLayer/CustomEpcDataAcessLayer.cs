@@ -328,7 +328,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 
 
                             //update
-                            UpdateCompany(
+                            string sResult = UpdateCompany(
                                 lCompanyId,
                                 i_oCompanyFieldInfo.m_bCompanyPrefixIndex, i_oCompanies[iCounter].m_sCompanyPrefixIndex,
                                 i_oCompanyFieldInfo.m_bCompanyName, i_oCompanies[iCounter].m_sCompanyName,
@@ -344,12 +344,12 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                                 i_oCompanyFieldInfo.m_bSerialReferenceNext, i_oCompanies[iCounter].m_sSerialReferenceNext,
                                 i_oCompanyFieldInfo.m_bSerialReferenceEnd, i_oCompanies[iCounter].m_sSerialReferenceEnd,
                                 0, 0, 0, 0);
-                            aReplyFlags[iCounter] = true;
+                            aReplyFlags[iCounter] = sResult != null && !sResult.StartsWith("ERROR");
                         }
                         else
                         {
                             //add company
-                            AddCompany(
+                            string sResult = AddCompany(
                                 i_oCompanyFieldInfo.m_bCompanyPrefixIndex, i_oCompanies[iCounter].m_sCompanyPrefixIndex,
                                 i_oCompanyFieldInfo.m_bCompanyName, i_oCompanies[iCounter].m_sCompanyName,
                                 i_oCompanyFieldInfo.m_bCompanyDescription, i_oCompanies[iCounter].m_sCompanyDescription,
@@ -364,7 +364,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                                 i_oCompanyFieldInfo.m_bSerialReferenceNext, i_oCompanies[iCounter].m_sSerialReferenceNext,
                                 i_oCompanyFieldInfo.m_bSerialReferenceEnd, i_oCompanies[iCounter].m_sSerialReferenceEnd,
                                 0, 0, 0, 0);
-                            aReplyFlags[iCounter] = true;
+                            aReplyFlags[iCounter] = sResult != null && !sResult.StartsWith("ERROR");
                         }
                     }
                     catch (Exception)
@@ -374,9 +374,16 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                 }
                 else if (i_oCompanies[iCounter].m_lAction == 30) //Delete
                 {
-                    lCompanyId = GetCompanyId(i_oCompanies[iCounter].m_sCompanyName);
-                    DeleteCompany(lCompanyId);
-                    aReplyFlags[iCounter] = true;
+                    try
+                    {
+                        lCompanyId = GetCompanyId(i_oCompanies[iCounter].m_sCompanyName);
+                        DeleteCompany(lCompanyId);
+                        aReplyFlags[iCounter] = true;
+                    }
+                    catch (Exception)
+                    {
+                        aReplyFlags[iCounter] = false;
+                    }
                 }
             }
             return aReplyFlags;
@@ -469,9 +476,16 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                     }
                 }
 
-                if (i_oOrders[iCounter].m_oLines != null)
-                    //Now Sync line for that order
-                    bHasAddedLine = SynchronizeOrderLines(lOrderId, i_oOrders[iCounter].m_oLines);
+                try
+                {
+                    if (i_oOrders[iCounter].m_oLines != null)
+                        //Now Sync line for that order
+                        bHasAddedLine = SynchronizeOrderLines(lOrderId, i_oOrders[iCounter].m_oLines);
+                }
+                catch (Exception)
+                {
+                    aReplyFlags[iCounter] = false;
+                }
 
                 if (i_oOrders[iCounter].m_lAction == 0)
                 {
@@ -545,9 +559,9 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                                 bReturn = true;
                         }
                     }
-                    catch(Exception ex)
+                    catch(Exception)
                     {
-                        string temp=ex.Message;
+                        throw;
                     }
                 }
                 else if (i_oOrderLines[iCounter].m_lAction == 30 && lOrderLineId > 0)
@@ -557,9 +571,9 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                         DeleteRFIDContainer(lOrderID, lOrderLineId);
                         DeleteRFIDOrderLine(lOrderID, i_oOrderLines[iCounter].m_sNumber);
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
-                        string temp=ex.Message;
+                        throw;
                     }
                 }
                 if (i_oOrderLines[iCounter].m_oContainer != null)
@@ -569,10 +583,10 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                     if (!bReturn)
                         bReturn = bSavedContainer;
                 }
-            }
 
-            if (bReturn && oDataSet.Tables[0].Rows.Count > 0 && Convert.ToInt32(oDataSet.Tables[0].Rows[0]["LineStatus"]) == 15)
-                UpdateOrderLineStatus(lOrderLineId, 10);
+                if (bReturn && oDataSet.Tables[0].Rows.Count > 0 && Convert.ToInt32(oDataSet.Tables[0].Rows[0]["LineStatus"]) == 15)
+                    UpdateOrderLineStatus(lOrderLineId, 10);
+            }
 
             return bReturn;
         }
