@@ -210,6 +210,8 @@ namespace BackEnd.Tests
 
 			// a line without a company cannot be saved: its order is not reported as synchronized
 			Assert.Equal(new bool[] { false }, m_oPlugin.SynchronizeOrders(new OrderHeader[] { NewOrderMessage(0, sKey, 7, NewLineMessage(10, "L3", null, sProductCode)) }));
+			// nor is it when a container of a line cannot be saved
+			Assert.Equal(new bool[] { false }, m_oPlugin.SynchronizeOrders(new OrderHeader[] { NewOrderMessage(0, sKey, 7, NewLineMessage(20, "L1", sCompany, sProductCode, NewContainerMessage(10, sKey + "-P", null, 5, "HP1"))) }));
 		}
 
 		// An order of one line with containers given as type/status pairs; EPC tags "T<id>".

@@ -634,9 +634,9 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                         if (!bRetVal)
                             bRetVal = bSavedContainer;
                     }
-                    catch(Exception ex)
+                    catch(Exception)
                     {
-                        string temp=ex.Message;
+                        throw;
                     }
                 }
                 else if (i_oContainers[iCounter].m_lAction == 30)
@@ -649,9 +649,9 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                         {
                             DeleteRFIDContainer(lOrderID, lOrderLineId, lContainerDetailID);
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
-                                string temp =ex.Message;
+                                throw;
                         }
                     }
                 }
