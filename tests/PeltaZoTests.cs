@@ -130,6 +130,19 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void Commission_CountsAnOrderLevelCaseOnceUnderItsOwnType()
+		{
+			long lLineId, lProductId, lCompanyId;
+			long lOrderId = NewOrder(false, 1, 10, 5, out lLineId, out lProductId, out lCompanyId);
+			// a case of no line, in a pallet (its parent type), holding an each of the line
+			long lCaseId = Db.Insert("insert into ContainerDetail (OrderID, OrderLineID, ContainerID, ParentId, ContainerType, ParentType, IsParent, HasChildren, Status, Quantity, FromBackend) values (" + lOrderId + ", -1, 'C', -1, 10, 5, 0, 1, 5, 1, 0)");
+			Db.Insert("insert into ContainerDetail (OrderID, OrderLineID, ContainerID, ParentId, ContainerType, Status, Quantity, FromBackend) values (" + lOrderId + ", " + lLineId + ", 'E', " + lCaseId + ", 15, 5, 1, 0)");
+			Commission.iGlobeRangerExists = 1;
+			Assert.Equal("", new Commission(null, null).Encode(lOrderId, -1, -1, "SGTIN96"));
+			Assert.Equal("501|10", Db.Text("select p.SerialNumberNext || '|' || c.Status from Product p, ContainerDetail c where p.Id = " + lProductId + " and c.Id = " + lCaseId));
+		}
+
+		[Fact]
 		public void Validate_ChecksChildrenAndWritesTheTagsOfAPallet()
 		{
 			long lLineId, lProductId, lCompanyId;

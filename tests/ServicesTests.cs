@@ -75,6 +75,20 @@ namespace BackEnd.Tests
 				"15_" + sRequestId + ",SGTIN96,20:CompanyPrefix,0614141,ItemReference,312345,SerialNumber,506,FilterValue,Retail Consumer Trade Item;", sSent);
 			Assert.EndsWith(Setting("commissioning service") + "</serverUri>", asRequests[0].Substring(0, asRequests[0].IndexOf("</serverUri>") + 12));
 			Assert.Equal(526, Db.Long("select SerialNumberNext from Product where Id = " + lProductId));
+
+			// two lines of one product and a line of another product of the same company, in SGTIN-64:
+			// each line is requested once, and the second product keeps the company's prefix
+			long lCompanyId = Db.Long("select CompanyId from Product where Id = " + lProductId);
+			long lOtherProductId = Db.Insert("insert into Product (CompanyId, ProductName, ProductCode, ItemReferenceNum64, PalletIndDigit, CaseIndDigit, EachIndDigit, SerialNumberNext, SerialNumberEnd) " +
+				"select CompanyId, 'Gadget', 'G-1', ItemReferenceNum64, PalletIndDigit, CaseIndDigit, EachIndDigit, 100, 99999 from Product where Id = " + lProductId);
+			long lOrder64Id = Db.Insert("insert into RFIDOrderHeader (OrderNumber, OrderStatus, CommissionEaches) values ('ENC64', 5, 0)");
+			foreach (long lProduct in new long[] { lProductId, lProductId, lOtherProductId })
+				Db.Insert("insert into RFIDOrderLine (OrderID, OrderLineNumber, ProductId, CompanyId, Quantity, PalletCount, CaseCount, LineStatus) values (" +
+					lOrder64Id + ", '1', " + lProduct + ", " + lCompanyId + ", 10, 10, 5, 5)");
+			new Explode().ExplodeContents(lOrder64Id, -1, false, RFIDConstants.EXPLODE_PALLETS);
+			Assert.Equal("", new Commission(Setting("encoding service"), Setting("commissioning service")).Encode(lOrder64Id, -1, -1, "SGTIN64"));
+			Assert.Equal(6, Db.Requests("encoding", "_" + lOrder64Id + "</RequestId>").Length);
+			Assert.Equal("532|103", Db.Text("select string_agg(SerialNumberNext::text, '|' order by Id) from Product where Id in (" + lProductId + ", " + lOtherProductId + ")"));
 		}
 
 		[Fact]
@@ -115,6 +129,14 @@ namespace BackEnd.Tests
 			Assert.Equal("SYNC-" + lPalletId + "|1|25|1", Db.Text("select SyncKey || '|' || ContainerID || '|' || Status || '|' || FromBackend from ContainerDetail where Id = " + lPalletId));
 			Assert.Equal(0, Db.Long("select count(*) from ContainerDetail where Status <> 25 and OrderID = " + lOrderId));
 			Assert.Equal("20|15", Db.Text("select h.OrderStatus || '|' || l.LineStatus from RFIDOrderHeader h join RFIDOrderLine l on l.OrderID = h.Id where l.Id = " + lLineId));
+
+			// cycles holding only containers of lines not yet validated do not end the sync
+			long lOtherOrderId = NewExplodedOrder(sOrderNumber + "-2", out lLineId, out lProductId);
+			Db.Scalar("update ContainerDetail set Status = 20 where ParentId = -1 and OrderID = " + lOtherOrderId);
+			long lValidatedLineId = Db.Insert("insert into RFIDOrderLine (OrderID, OrderLineNumber, ProductId, Quantity, LineStatus) values (" + lOtherOrderId + ", '2', " + lProductId + ", 1, 15)");
+			Db.Insert("insert into ContainerDetail (OrderID, OrderLineID, ContainerID, ParentId, ContainerType, Status, Quantity) values (" + lOtherOrderId + ", " + lValidatedLineId + ", 'C', -1, 10, 20, 1)");
+			Assert.Equal("lblOperationSuccess", new SyncBack(Setting("sync service"), "1").Sync(lOtherOrderId, -1, lInstanceId));
+			Assert.Equal(25, Db.Long("select Status from ContainerDetail where OrderLineID = " + lValidatedLineId));
 		}
 
 		[Fact]

@@ -22,7 +22,10 @@ namespace PeltaZo
             Microsoft.Win32.RegistryKey localMachine = Microsoft.Win32.Registry.LocalMachine;
             Microsoft.Win32.RegistryKey registryKeyTibemConnectUser = localMachine.OpenSubKey(@"SOFTWARE\DORVODOR Global\DORVODOR RFID 2.0\InstalledComponents\GlobeRanger\");
             if (registryKeyTibemConnectUser != null)
+            {
                 iGlobeRangerExists = Convert.ToInt32(registryKeyTibemConnectUser.GetValue("installed"));
+                registryKeyTibemConnectUser.Close();
+            }
         }
         public static int iGlobeRangerExists;
         string m_sEncodingWebServiceUrl = null;
@@ -326,16 +329,17 @@ namespace PeltaZo
                                     "AND (CONT1.CONTAINERTYPE = 5 OR CONT1.CONTAINERTYPE = 10 " + strCaseSelect +
                                     " ) group by CONT1.CONTAINERTYPE,RFIDORDERLINE.ID,RFIDORDERLINE.COMPANYID,RFIDORDERLINE.PRODUCTID" +
                                 ") union all (" +
-                                    "\tselect count(*) C, CONT1.CONTAINERTYPE X,RFIDORDERLINE.COMPANYID CID,RFIDORDERLINE.PRODUCTID PID, RFIDORDERLINE.ID LID" +
+                                    "\tselect count(*) C, CONT1.PARENTTYPE X,RFIDORDERLINE.COMPANYID CID,RFIDORDERLINE.PRODUCTID PID, RFIDORDERLINE.ID LID" +
                                     " from \tCONTAINERDETAIL CONT1,RFIDORDERLINE" +
                                     " where \tCONT1.ORDERID =  " + i_lOrderID +
                                     " AND RFIDORDERLINE.ORDERID = " + i_lOrderID +
                                     " AND CONT1.ORDERLINEID = -1  " + strSelectWhere +
                                     "AND RFIDORDERLINE.ID = ( SELECT " + strFirstRowQuery + " FROM CONTAINERDETAIL CONT2 WHERE CONT2.PARENTID = CONT1.ID " + strFetchRows + " ) " +
-                                    "AND (CONT1.PARENTTYPE = 5 OR CONT1.PARENTTYPE = 10 " + strDel +
-                                    " ) group by CONT1.CONTAINERTYPE,RFIDORDERLINE.ID ,RFIDORDERLINE.COMPANYID,RFIDORDERLINE.PRODUCTID" +
+                                    "AND CONT1.ISPARENT = 1 " +
+                                    " AND (CONT1.PARENTTYPE = 5 OR CONT1.PARENTTYPE = 10 " + strDel +
+                                    " ) group by CONT1.PARENTTYPE,RFIDORDERLINE.ID ,RFIDORDERLINE.COMPANYID,RFIDORDERLINE.PRODUCTID" +
                                      ")) Y  " +
-                                "GROUP BY CID,PID,X,LID ";
+                                "GROUP BY CID,PID,X,LID ORDER BY CID,PID,LID";
 
                 dtsEncode = m_oDataController.GetDataBySQL(strSQL);
 
@@ -510,8 +514,10 @@ namespace PeltaZo
                                     if ((i_sEncodeType == "SSCC96") && ((strSerialReference.Trim().Length + sCompanyPrefix.Trim().Length) != 17))
                                         return "lblSerialReference";
 
+                                    //the 64 bit requests name the company by its prefix index
+                                    string sRequestCompanyPrefix = sCompanyPrefix;
                                     if (i_sEncodeType == "SGTIN64" || i_sEncodeType == "SSCC64")
-                                        sCompanyPrefix = lCompPrefixIndex.ToString();
+                                        sRequestCompanyPrefix = lCompPrefixIndex.ToString();
 
                                     if (lUnitsPallets != 0)
                                     {
@@ -520,7 +526,7 @@ namespace PeltaZo
                                         if (strRetVal.Trim().Length > 0)
                                             return strRetVal;
 
-                                        strRetVal = EncodeTag(i_sEncodeType, sEncodingRequest, lUnitsPallets, sCompanyPrefix, sItemRef, strSerialReference, sFilterValue);
+                                        strRetVal = EncodeTag(i_sEncodeType, sEncodingRequest, lUnitsPallets, sRequestCompanyPrefix, sItemRef, strSerialReference, sFilterValue);
                                         if (bSameProductFlag == true)
                                             lValue += lUnitsPallets;
                                         else
@@ -536,7 +542,7 @@ namespace PeltaZo
                                         if (strRetVal.Trim().Length > 0)
                                             return strRetVal;
 
-                                        strRetVal = EncodeTag(i_sEncodeType, sEncodingRequest, lUnitsCases, sCompanyPrefix, sItemRef, strSerialReference, sFilterValue);
+                                        strRetVal = EncodeTag(i_sEncodeType, sEncodingRequest, lUnitsCases, sRequestCompanyPrefix, sItemRef, strSerialReference, sFilterValue);
                                         if (bSameProductFlag == true)
                                             lValue += lUnitsCases;
                                         else
@@ -552,7 +558,7 @@ namespace PeltaZo
                                         if (strRetVal.Trim().Length > 0)
                                             return strRetVal;
 
-                                        strRetVal = EncodeTag(i_sEncodeType, sEncodingRequest, lUnitEaches, sCompanyPrefix, sItemRef, strSerialReference, sFilterValue);
+                                        strRetVal = EncodeTag(i_sEncodeType, sEncodingRequest, lUnitEaches, sRequestCompanyPrefix, sItemRef, strSerialReference, sFilterValue);
                                         if (bSameProductFlag == true)
                                         {
                                             lValue += lUnitEaches;

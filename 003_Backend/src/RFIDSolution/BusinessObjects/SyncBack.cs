@@ -58,6 +58,7 @@ namespace PeltaZo
                     while (true)
                     {
                         //get container record
+                        long lPrevMaxContainerId = lMaxContainerId;
                         SyncContainersArr = GetSyncContDtls(i_lOrderId, i_lOrderLineId, -1, ref lMaxContainerId);
 
                         if (SyncContainersArr != null && SyncContainersArr.Length > 0)
@@ -65,6 +66,8 @@ namespace PeltaZo
                             //process this syncback request
                             isDataSet = true;
                         }
+                        else if (lMaxContainerId != lPrevMaxContainerId)
+                            continue; //none of this cycle's containers is on a validated line: take the next cycle
                         else
                         {
                             if (!isDataSet)
@@ -367,6 +370,8 @@ namespace PeltaZo
                 oTableNames.m_sSelection = "BackendInstanceTO.Instance";
                 oTableNames.m_sFilterXml = "<c><n>BackendInstanceTO.Id</n><op>eq</op><v>" + i_lBackendInstId + "</v></c>";
                 dsBackendInstance = m_oDataController.GetData(oTableNames);
+                if (dsBackendInstance.Tables[0].Rows.Count == 0)
+                    return null;
                 aReturn.Add(dsBackendInstance.Tables[0].Rows[0]["Instance"]);
 
 

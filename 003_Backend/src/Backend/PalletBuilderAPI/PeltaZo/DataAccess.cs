@@ -176,6 +176,11 @@ namespace PeltaZo
             {
                 throw;
             }
+            finally
+            {
+                if (oIdentity != null)
+                    oIdentity.Dispose();
+            }
             
         }
 
@@ -666,6 +671,8 @@ namespace PeltaZo
             }
             catch 
             {
+                if (oADODBConnection != null && oADODBConnection.State == (int)ObjectStateEnum.adStateOpen)
+                    oADODBConnection.Close();
                 throw;
             }
 

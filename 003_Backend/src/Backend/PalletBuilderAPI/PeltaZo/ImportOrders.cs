@@ -78,6 +78,8 @@ namespace PeltaZo
                 listRequest.m_sSelection = "BackendInstanceTO.Instance,BackendInstanceTO.OrderType";
                 listRequest.m_sFilterXml = "<c><n>BackendInstanceTO.Id</n><op>eq</op><v>" + i_lBackendInstId + "</v></c>";
                 loDataSet = m_oDataController.GetData(listRequest);
+                if (loDataSet.Tables[0].Rows.Count == 0)
+                    return null;
                 
                 loBackendData.Add(loDataSet.Tables[0].Rows[0]["Instance"]);
                 liOrdType = System.Convert.ToInt32(loDataSet.Tables[0].Rows[0]["OrderType"]);

@@ -71,10 +71,10 @@ namespace PeltaZo
 			System.Text.StringBuilder lloPrintXMLBuilder = new System.Text.StringBuilder();
 			lloPrintXMLBuilder.Append("<Print>");
 			lloPrintXMLBuilder.Append("<PrinterName>");
-			lloPrintXMLBuilder.Append(i_sIds[0]);
+			lloPrintXMLBuilder.Append(System.Security.SecurityElement.Escape(i_sIds[0]));
 			lloPrintXMLBuilder.Append("</PrinterName>");
 			lloPrintXMLBuilder.Append("<TemplateName>");
-			lloPrintXMLBuilder.Append(i_sIds[1]);
+			lloPrintXMLBuilder.Append(System.Security.SecurityElement.Escape(i_sIds[1]));
 			lloPrintXMLBuilder.Append("</TemplateName>");
 			lloPrintXMLBuilder.Append("<Keys ");
 			switch (i_sIds.Length)
