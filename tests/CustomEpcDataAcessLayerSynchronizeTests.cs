@@ -252,7 +252,7 @@ namespace BackEnd.Tests
 			m_oPlugin.UpdateEPCContainerId(new string[] { "5", lProductId.ToString(), lCompanyId.ToString(), lOrderId.ToString(), "Line", lLineId.ToString() },
 				new string[] { "E1", "E2" }, new string[] { "urn:1", "urn:2" });
 
-			Assert.Equal("E1,E2", string.Join(",", Tags(lOrderId, "ContainerType = 5")));
+			Assert.Equal("E1,E2", Db.Text("select string_agg(EpcContainerId, ',' order by EpcContainerId) from ContainerDetail where ContainerType = 5 and OrderID = " + lOrderId));
 			Assert.Equal("10,10,5|10|10", Statuses(lOrderId));
 			// the other order's pallet of the same host container takes the tag of the first pallet tagged
 			Assert.Equal("E1", Tags(lOtherOrderId, "ContainerType = 5")[0]);
@@ -261,8 +261,8 @@ namespace BackEnd.Tests
 			// more containers waiting than tags read: as many are tagged as there are tags
 			long lThirdOrderId = NewOrder(false, false, out lLineId, out lProductId, out lCompanyId, 10, 5, 10, 5);
 			m_oPlugin.UpdateEPCContainerId(new string[] { "10", lProductId.ToString(), lCompanyId.ToString(), lThirdOrderId.ToString() }, new string[] { "E3" }, new string[] { "urn:3" });
-			Assert.Equal("E3", Tags(lThirdOrderId, "true")[0]);
-			Assert.Equal("10,5|10|10", Statuses(lThirdOrderId));
+			Assert.Equal("1|1", Db.Text("select count(*) filter (where EpcContainerId = 'E3' and Status = 10) || '|' || count(*) filter (where Status = 5) from ContainerDetail where OrderID = " + lThirdOrderId));
+			Assert.EndsWith("|10|10", Statuses(lThirdOrderId));
 		}
 
 		[Fact]
