@@ -20,11 +20,11 @@ namespace PeltaZo
         {
             iGlobeRangerExists = -1;
             Microsoft.Win32.RegistryKey localMachine = Microsoft.Win32.Registry.LocalMachine;
-            Microsoft.Win32.RegistryKey registryKeyTibemConnectUser = localMachine.OpenSubKey(@"SOFTWARE\DORVODOR Global\DORVODOR RFID 2.0\InstalledComponents\GlobeRanger\");
-            if (registryKeyTibemConnectUser != null)
+            Microsoft.Win32.RegistryKey registryKeyGlobeRanger = localMachine.OpenSubKey(@"SOFTWARE\DORVODOR Global\DORVODOR RFID 2.0\InstalledComponents\GlobeRanger\");
+            if (registryKeyGlobeRanger != null)
             {
-                iGlobeRangerExists = Convert.ToInt32(registryKeyTibemConnectUser.GetValue("installed"));
-                registryKeyTibemConnectUser.Close();
+                iGlobeRangerExists = Convert.ToInt32(registryKeyGlobeRanger.GetValue("installed"));
+                registryKeyGlobeRanger.Close();
             }
         }
         public static int iGlobeRangerExists;
@@ -115,17 +115,17 @@ namespace PeltaZo
         public string Encode(long i_lOrderID, long i_lLineID, long i_lContainerID, string i_EncodeType)
         {
             string strRetVal = "";
-            bool i_bCanCommissionEaches = false;
+            bool bCanCommissionEaches = false;
 
             try
             {
 
-                string strCheck = CheckQuantities(i_lOrderID, i_lLineID, i_lContainerID, ref i_bCanCommissionEaches);
+                string strCheck = CheckQuantities(i_lOrderID, i_lLineID, i_lContainerID, ref bCanCommissionEaches);
 
                 if (strCheck != "")
                     return strCheck;
 
-                strRetVal = EncodeContainer(i_lOrderID, i_lLineID, i_lContainerID, i_EncodeType, i_bCanCommissionEaches);
+                strRetVal = EncodeContainer(i_lOrderID, i_lLineID, i_lContainerID, i_EncodeType, bCanCommissionEaches);
                 return strRetVal;
 
             }
@@ -179,19 +179,19 @@ namespace PeltaZo
 
             long lQueryProductId = 0;
             long lQueryCompanyId = 0;
-            long lQueryUnitCount = -1;
+            long lQueryOrderLineId = -1;
             bool bDoneEncoding = false;
             string strCaseSelect = "";
             string strDel = "";
             string strSelectWhere = "";
             long lOrderLineId = 0;
 
-            int ncontType = 0;
+            int iContainerType = 0;
 
             string strFirstRowQuery = "";
             string strFetchRows = "";
 
-            object temp = null;
+            object oSum = null;
 
            
             try
@@ -279,13 +279,13 @@ namespace PeltaZo
                 }
 
 
-                string rtrv = m_oDataController.GetDBType();
-                if (rtrv.ToLower().Equals("oracle"))
+                string sDBType = m_oDataController.GetDBType();
+                if (sDBType.ToLower().Equals("oracle"))
                 {
                     strFirstRowQuery = " ORDERLINEID ";
                     strFetchRows = " AND ROWNUM = 1 ";
                 }
-                else if (rtrv.ToLower().Equals("db2"))
+                else if (sDBType.ToLower().Equals("db2"))
                 {
                     strFirstRowQuery = " ORDERLINEID ";
                     strFetchRows = " fetch first 1 rows only ";
@@ -357,13 +357,13 @@ namespace PeltaZo
                             lunitsUsed = Convert.ToInt32(dtsEncode.Tables[0].Rows[i][0]);
                             lProdId = Convert.ToInt32(dtsEncode.Tables[0].Rows[i]["PID"]);
                             lCompanyId = Convert.ToInt32(dtsEncode.Tables[0].Rows[i]["CID"]);
-                            ncontType = Convert.ToInt32(dtsEncode.Tables[0].Rows[i]["X"]);
+                            iContainerType = Convert.ToInt32(dtsEncode.Tables[0].Rows[i]["X"]);
                             lOrderLineId = Convert.ToInt32(dtsEncode.Tables[0].Rows[i]["LID"]);
 
-                            if (lQueryUnitCount != lOrderLineId)
+                            if (lQueryOrderLineId != lOrderLineId)
                             {
                                 bValue = false;
-                                lQueryUnitCount = lOrderLineId;
+                                lQueryOrderLineId = lOrderLineId;
 
                                 if (bSameProductFlag == true)
                                 {
@@ -445,16 +445,16 @@ namespace PeltaZo
                                     strSerialReference = iUnitsUsed.ToString() + strSerialRefPart2;
 
                                 lUnitsPallets = 0; lUnitsCases = 0; lUnitEaches = 0;
-                                temp = dtsEncode.Tables[0].Compute("SUM(CNT)", "LID= " + lOrderLineId + " AND X=5");
-                                if (temp != DBNull.Value) lUnitsPallets = Convert.ToInt64(temp);
+                                oSum = dtsEncode.Tables[0].Compute("SUM(CNT)", "LID= " + lOrderLineId + " AND X=5");
+                                if (oSum != DBNull.Value) lUnitsPallets = Convert.ToInt64(oSum);
 
-                                temp = dtsEncode.Tables[0].Compute("SUM(CNT)", "LID= " + lOrderLineId + " AND X=10");
-                                if (temp != DBNull.Value) lUnitsCases = Convert.ToInt64(temp);
+                                oSum = dtsEncode.Tables[0].Compute("SUM(CNT)", "LID= " + lOrderLineId + " AND X=10");
+                                if (oSum != DBNull.Value) lUnitsCases = Convert.ToInt64(oSum);
 
                                 if (bCommissionEaches)
                                 {
-                                    temp = dtsEncode.Tables[0].Compute("SUM(CNT)", "LID= " + lOrderLineId + " AND X=15");
-                                    if (temp != DBNull.Value) lUnitEaches = Convert.ToInt64(temp);
+                                    oSum = dtsEncode.Tables[0].Compute("SUM(CNT)", "LID= " + lOrderLineId + " AND X=15");
+                                    if (oSum != DBNull.Value) lUnitEaches = Convert.ToInt64(oSum);
                                 }
                                 sRequestId = lProdId + "_" + lCompanyId + "_" + i_lOrderID;
                                 if (i_lLineID != -1)
@@ -464,14 +464,14 @@ namespace PeltaZo
 
                                 if (iGlobeRangerExists == 1)
                                 {
-                                    Encode oUnitEncode = null;
-                                    Encode oCaseEncode = null;
                                     Encode oPalletEncode = null;
+                                    Encode oCaseEncode = null;
+                                    Encode oEachEncode = null;
                                     if (lUnitsPallets != 0)
                                     {
-                                        oUnitEncode = new Encode();
+                                        oPalletEncode = new Encode();
                                         strRetVal = GetFilterAndItemRef(i_sEncodeType, 5, lPalletIndDigit, lCaseIndDigit, lEachIndDigit, sItemRef64, sItemRef96, sCompanyPrefix, ref sFilterValue, ref sItemRef);
-                                        oUnitEncode.EncodeTag(i_sEncodeType, lUnitsPallets, sCompanyPrefix, Convert.ToInt32(lCompPrefixIndex), sItemRef, strSerialReference, 5);
+                                        oPalletEncode.EncodeTag(i_sEncodeType, lUnitsPallets, sCompanyPrefix, Convert.ToInt32(lCompPrefixIndex), sItemRef, strSerialReference, 5);
                                         if (bSameProductFlag == true)
                                             lValue += lUnitsPallets;
                                         else
@@ -496,9 +496,9 @@ namespace PeltaZo
                                     }
                                     if (lUnitEaches != 0)
                                     {
-                                        oPalletEncode = new Encode();
+                                        oEachEncode = new Encode();
                                         strRetVal = GetFilterAndItemRef(i_sEncodeType, 15, lPalletIndDigit, lCaseIndDigit, lEachIndDigit, sItemRef64, sItemRef96, sCompanyPrefix, ref sFilterValue, ref sItemRef);
-                                        oPalletEncode.EncodeTag(i_sEncodeType, lUnitEaches, sCompanyPrefix, Convert.ToInt32(lCompPrefixIndex), sItemRef, strSerialReference, 15);
+                                        oEachEncode.EncodeTag(i_sEncodeType, lUnitEaches, sCompanyPrefix, Convert.ToInt32(lCompPrefixIndex), sItemRef, strSerialReference, 15);
                                         if (bSameProductFlag == true)
                                             lValue += lUnitEaches;
                                         else
@@ -507,7 +507,7 @@ namespace PeltaZo
                                         if (i_sEncodeType == "SSCC64" || i_sEncodeType == "SSCC96")
                                             strSerialReference = iUnitsUsed.ToString() + strSerialRefPart2;
                                     }
-                                    m_oDataController.UpdateEPCContainerId(ncontType, lProdId, lCompanyId, i_lOrderID, lOrderLineId, i_lContainerID, strFirstRowQuery, strFetchRows, i_lLineID, lUnitsPallets, lUnitsCases, lUnitEaches, oUnitEncode, oCaseEncode, oPalletEncode);
+                                    m_oDataController.UpdateEPCContainerId(iContainerType, lProdId, lCompanyId, i_lOrderID, lOrderLineId, i_lContainerID, strFirstRowQuery, strFetchRows, i_lLineID, lUnitsPallets, lUnitsCases, lUnitEaches, oPalletEncode, oCaseEncode, oEachEncode);
                                 }
                                 else
                                 {

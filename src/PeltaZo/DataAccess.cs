@@ -444,14 +444,14 @@ namespace PeltaZo
             int lType = 0;
 
             bool bSingleRowUpdate = false;
-            bool bIsCommissionCaseTags = false;
+            bool bFromBackend = false;
 
             int lLineCaseCount = 0;
 
             string sHexaDecimalTag = "";
             string sHumanTag = "";
 
-            Hashtable m_htbTags = new Hashtable();
+            Hashtable htbTags = new Hashtable();
             string [] asTags = null;
 
             ADODB.Connection oADODBConnection = null;
@@ -564,7 +564,7 @@ namespace PeltaZo
                         sContainerId =
                             System.Convert.ToString(oRecordset.Fields["CONTAINERID"].Value);
 
-                        bIsCommissionCaseTags =
+                        bFromBackend =
                             System.Convert.ToBoolean(oRecordset.Fields["FROMBACKEND"].Value);
 
                         lType = System.Convert.ToInt16(oRecordset.Fields["CONTAINERTYPE"].Value);
@@ -626,16 +626,16 @@ namespace PeltaZo
                         oRecordset.Fields["STATUS"].Value =
                             10;
 
-                        if (bIsCommissionCaseTags == true && lType == 5)
+                        if (bFromBackend == true && lType == 5)
                         {
-                            if (m_htbTags.ContainsKey(sContainerId) == false)
+                            if (htbTags.ContainsKey(sContainerId) == false)
                             {
                                 asTags = new String[2];
 								
                                 asTags[0]= sHexaDecimalTag;
                                 asTags[1]= sHumanTag;
 								
-                                m_htbTags.Add(sContainerId, asTags);
+                                htbTags.Add(sContainerId, asTags);
                             }
                         }
 
@@ -653,9 +653,9 @@ namespace PeltaZo
                 oRecordset.Close();
                 oADODBConnection.Close();
 
-                if (m_htbTags.Count > 0)
+                if (htbTags.Count > 0)
                 {
-                    foreach (DictionaryEntry oDictionaryEntry in m_htbTags)
+                    foreach (DictionaryEntry oDictionaryEntry in htbTags)
                     {
 						
                         Object sContainerName = null;

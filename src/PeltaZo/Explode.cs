@@ -18,31 +18,31 @@ namespace PeltaZo
         {
             bool bCommit = false;
 
-            double dceJDASQUnit = 0;
+            double dQuantity = 0;
 
-            int lcjUnitsPerPallet;
-            int lceJDASmUnitsPerCase;
+            int lUnitsPerPallet;
+            int lUnitsPerCase;
             int iOrderLinesExplodedCount;
 
             DataSet dsOrderDetails = null;
 
-            ListRequest oTableNames = new ListRequest();
+            ListRequest oListRequest = new ListRequest();
 
             try
             {
-                oTableNames.m_sSelection = "RFIDOrderLineTO.Id, RFIDOrderLineTO.Quantity, RFIDOrderLineTO.PalletCount, RFIDOrderLineTO.CaseCount";
+                oListRequest.m_sSelection = "RFIDOrderLineTO.Id, RFIDOrderLineTO.Quantity, RFIDOrderLineTO.PalletCount, RFIDOrderLineTO.CaseCount";
 
                 if (i_bByLine)
-                    oTableNames.m_sFilterXml = "<l><op>and</op><c><n>RFIDOrderLineTO.OrderID</n><op>eq</op><v>" 
+                    oListRequest.m_sFilterXml = "<l><op>and</op><c><n>RFIDOrderLineTO.OrderID</n><op>eq</op><v>" 
                                                     + i_lOrderID 
                                                     + "</v></c><c><n>RFIDOrderLineTO.Id</n><op>eq</op><v>" 
                                                     + i_lOrderLineID 
                                                     + "</v></c></l>";
                 else
-                    oTableNames.m_sFilterXml = "<c><n>RFIDOrderLineTO.OrderID</n><op>eq</op><v>" + i_lOrderID + "</v></c>";
+                    oListRequest.m_sFilterXml = "<c><n>RFIDOrderLineTO.OrderID</n><op>eq</op><v>" + i_lOrderID + "</v></c>";
 
                 DataAccess oDataController = new DataAccess();
-                dsOrderDetails = oDataController.GetData(oTableNames);
+                dsOrderDetails = oDataController.GetData(oListRequest);
 
                 if (dsOrderDetails != null && dsOrderDetails.Tables[0].Rows.Count > 0)
                 {
@@ -51,16 +51,16 @@ namespace PeltaZo
                         i_lOrderLineID = Convert.ToInt64(dsOrderDetails.Tables[0].Rows[i]["ID"]);
                         if (!oDataController.ContainerDetailsExist(i_lOrderID, i_lOrderLineID))
                         {
-                            dceJDASQUnit = Convert.ToDouble(dsOrderDetails.Tables[0].Rows[i]["QUANTITY"]);
+                            dQuantity = Convert.ToDouble(dsOrderDetails.Tables[0].Rows[i]["QUANTITY"]);
 
-                            lcjUnitsPerPallet = Convert.ToInt32(dsOrderDetails.Tables[0].Rows[i]["PALLETCOUNT"]);
-                            lceJDASmUnitsPerCase = Convert.ToInt32(dsOrderDetails.Tables[0].Rows[i]["CASECOUNT"]);
+                            lUnitsPerPallet = Convert.ToInt32(dsOrderDetails.Tables[0].Rows[i]["PALLETCOUNT"]);
+                            lUnitsPerCase = Convert.ToInt32(dsOrderDetails.Tables[0].Rows[i]["CASECOUNT"]);
 
                             //if the case quantity or pallet quantity is 0
-                            if (lcjUnitsPerPallet == 0 || lceJDASmUnitsPerCase == 0)
+                            if (lUnitsPerPallet == 0 || lUnitsPerCase == 0)
                                 bCommit = true;
                             else
-                                FillContainer(i_lOrderID, i_lOrderLineID, dceJDASQUnit, lcjUnitsPerPallet, lceJDASmUnitsPerCase, i_lExplosionType);
+                                FillContainer(i_lOrderID, i_lOrderLineID, dQuantity, lUnitsPerPallet, lUnitsPerCase, i_lExplosionType);
                         }
                     } //end of for loop for the order lines
 
@@ -391,10 +391,10 @@ namespace PeltaZo
             long lParentId = 0;
             DataSet dsContainerDetail = null;
 
-            ListRequest oTableNames = new ListRequest();
+            ListRequest oListRequest = new ListRequest();
 
-            oTableNames.m_sSelection = "ContainerDetailTO.Id";
-            oTableNames.m_sFilterXml = "<l><op>and</op><c><n>ContainerDetailTO.OrderID</n><op>eq</op><v>" + i_lOrderId.ToString() +
+            oListRequest.m_sSelection = "ContainerDetailTO.Id";
+            oListRequest.m_sFilterXml = "<l><op>and</op><c><n>ContainerDetailTO.OrderID</n><op>eq</op><v>" + i_lOrderId.ToString() +
                                             "</v></c><c><n>ContainerDetailTO.OrderLineID</n><op>eq</op><v>" + i_lOrderLineId.ToString() +
                                             "</v></c><c><n>ContainerDetailTO.ContainerID</n><op>eq</op><v>" + i_lContainerId.ToString() + "</v></c></l>";
 
@@ -402,7 +402,7 @@ namespace PeltaZo
 
             try
             {
-                dsContainerDetail = oDataController.GetData(oTableNames);
+                dsContainerDetail = oDataController.GetData(oListRequest);
 
                 if (dsContainerDetail != null && dsContainerDetail.Tables[0].Rows.Count > 0)
                     lParentId = Convert.ToInt64(dsContainerDetail.Tables[0].Rows[0]["ID"]);

@@ -71,8 +71,8 @@ namespace PeltaZo
                 
                 System.Data.DataSet loDataSet = null;
 
-                System.String[] loInstDtls = null;
-                System.String[] loInstValues = null;
+                System.String[] loParamNames = null;
+                System.String[] loParamValues = null;
 
                 com.solralio.scm.rfid.common.ListRequest listRequest = new com.solralio.scm.rfid.common.ListRequest();
                 listRequest.m_sSelection = "BackendInstanceTO.Instance,BackendInstanceTO.OrderType";
@@ -89,19 +89,19 @@ namespace PeltaZo
                 loDataSet = m_oDataController.GetData(listRequest);
                 if (loDataSet != null && loDataSet.Tables[0].Rows.Count > 0)
                 {
-                    loInstDtls = new System.String[loDataSet.Tables[0].Rows.Count];
-                    loInstValues = new System.String[loDataSet.Tables[0].Rows.Count];
+                    loParamNames = new System.String[loDataSet.Tables[0].Rows.Count];
+                    loParamValues = new System.String[loDataSet.Tables[0].Rows.Count];
 
                     for (System.Int32 liCtr = 0; liCtr < loDataSet.Tables[0].Rows.Count; liCtr++)
                     {
-                        loInstDtls[liCtr] = loDataSet.Tables[0].Rows[liCtr]["ParamName"].ToString();
-                        loInstValues[liCtr] = loDataSet.Tables[0].Rows[liCtr]["ParamValue"].ToString();
+                        loParamNames[liCtr] = loDataSet.Tables[0].Rows[liCtr]["ParamName"].ToString();
+                        loParamValues[liCtr] = loDataSet.Tables[0].Rows[liCtr]["ParamValue"].ToString();
                     }
                 }
-                if (loInstDtls != null)
+                if (loParamNames != null)
                 {
-                    loBackendData.Add(loInstDtls);
-                    loBackendData.Add(loInstValues);
+                    loBackendData.Add(loParamNames);
+                    loBackendData.Add(loParamValues);
                 }
                 else
                     return null;

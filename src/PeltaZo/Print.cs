@@ -46,10 +46,10 @@ namespace PeltaZo
 				lLabelXml = CreatePrinterXml(lasArgs);
 				try
 				{
-					PrintWebService.DORVODORWorkflowWebservice lrfidws = new PeltaZo.PrintWebService.DORVODORWorkflowWebservice();
-					lrfidws.Timeout = 300000;
-					lrfidws.Url = m_sPrintWebServiceUrl;
-					lrfidws.PrintEPCLabel(lLabelXml);
+					PrintWebService.DORVODORWorkflowWebservice loPrintWebService = new PeltaZo.PrintWebService.DORVODORWorkflowWebservice();
+					loPrintWebService.Timeout = 300000;
+					loPrintWebService.Url = m_sPrintWebServiceUrl;
+					loPrintWebService.PrintEPCLabel(lLabelXml);
 					return true;
 				}
 				catch
@@ -68,49 +68,49 @@ namespace PeltaZo
 		private System.String CreatePrinterXml(System.String[] i_sIds)
 		{
 			System.Text.StringBuilder lbuilder = new System.Text.StringBuilder();
-			System.Text.StringBuilder lloPrintXMLBuilder = new System.Text.StringBuilder();
-			lloPrintXMLBuilder.Append("<Print>");
-			lloPrintXMLBuilder.Append("<PrinterName>");
-			lloPrintXMLBuilder.Append(System.Security.SecurityElement.Escape(i_sIds[0]));
-			lloPrintXMLBuilder.Append("</PrinterName>");
-			lloPrintXMLBuilder.Append("<TemplateName>");
-			lloPrintXMLBuilder.Append(System.Security.SecurityElement.Escape(i_sIds[1]));
-			lloPrintXMLBuilder.Append("</TemplateName>");
-			lloPrintXMLBuilder.Append("<Keys ");
+			System.Text.StringBuilder loPrintXMLBuilder = new System.Text.StringBuilder();
+			loPrintXMLBuilder.Append("<Print>");
+			loPrintXMLBuilder.Append("<PrinterName>");
+			loPrintXMLBuilder.Append(System.Security.SecurityElement.Escape(i_sIds[0]));
+			loPrintXMLBuilder.Append("</PrinterName>");
+			loPrintXMLBuilder.Append("<TemplateName>");
+			loPrintXMLBuilder.Append(System.Security.SecurityElement.Escape(i_sIds[1]));
+			loPrintXMLBuilder.Append("</TemplateName>");
+			loPrintXMLBuilder.Append("<Keys ");
 			switch (i_sIds.Length)
 			{
 				case 3:
-					lloPrintXMLBuilder.Append("OrderId=\"");
-					lloPrintXMLBuilder.Append(i_sIds[2]);
-					lloPrintXMLBuilder.Append("\"");
+					loPrintXMLBuilder.Append("OrderId=\"");
+					loPrintXMLBuilder.Append(i_sIds[2]);
+					loPrintXMLBuilder.Append("\"");
 					break;
 
 				case 4:
-					lloPrintXMLBuilder.Append("OrderId=\"");
-					lloPrintXMLBuilder.Append(i_sIds[2]);
-					lloPrintXMLBuilder.Append("\"");
-					lloPrintXMLBuilder.Append(" OrderLineId=\"");
-					lloPrintXMLBuilder.Append(i_sIds[3]);
-					lloPrintXMLBuilder.Append("\"");
+					loPrintXMLBuilder.Append("OrderId=\"");
+					loPrintXMLBuilder.Append(i_sIds[2]);
+					loPrintXMLBuilder.Append("\"");
+					loPrintXMLBuilder.Append(" OrderLineId=\"");
+					loPrintXMLBuilder.Append(i_sIds[3]);
+					loPrintXMLBuilder.Append("\"");
 					break;
 
 				case 5:
-					lloPrintXMLBuilder.Append("OrderId=\"");
-					lloPrintXMLBuilder.Append(i_sIds[2]);
-					lloPrintXMLBuilder.Append("\"");
-					lloPrintXMLBuilder.Append(" OrderLineId=\"");
-					lloPrintXMLBuilder.Append(i_sIds[3]);
-					lloPrintXMLBuilder.Append("\"");
-					lloPrintXMLBuilder.Append(" ContainerId=\"");
-					lloPrintXMLBuilder.Append(i_sIds[4]);
-					lloPrintXMLBuilder.Append("\"");
+					loPrintXMLBuilder.Append("OrderId=\"");
+					loPrintXMLBuilder.Append(i_sIds[2]);
+					loPrintXMLBuilder.Append("\"");
+					loPrintXMLBuilder.Append(" OrderLineId=\"");
+					loPrintXMLBuilder.Append(i_sIds[3]);
+					loPrintXMLBuilder.Append("\"");
+					loPrintXMLBuilder.Append(" ContainerId=\"");
+					loPrintXMLBuilder.Append(i_sIds[4]);
+					loPrintXMLBuilder.Append("\"");
 					break;
 			}
-			lloPrintXMLBuilder.Append(">");
-			lloPrintXMLBuilder.Append("</Keys>");
-			lloPrintXMLBuilder.Append("</Print>");
+			loPrintXMLBuilder.Append(">");
+			loPrintXMLBuilder.Append("</Keys>");
+			loPrintXMLBuilder.Append("</Print>");
 
-			return lloPrintXMLBuilder.ToString();      
+			return loPrintXMLBuilder.ToString();      
 		}
 
 	}

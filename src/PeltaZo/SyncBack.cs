@@ -128,33 +128,33 @@ namespace PeltaZo
             DataSet dsInternalContainerDtl = null;
             SyncBackWebService.Containers[] aSyncContnrOb = null;
 
-            ListRequest oTableNames = new ListRequest();
+            ListRequest oListRequest = new ListRequest();
 
             try
             {
-                oTableNames.m_sSelection = "RFIDOrderHeaderTO.*";
-                oTableNames.m_sFilterXml = "<c><n>RFIDOrderHeaderTO.Id</n><op>eq</op><v>" + i_lOrderId + "</v></c>";
-                dsRFIDOrderHeaderTO = m_oDataController.GetData(oTableNames);
+                oListRequest.m_sSelection = "RFIDOrderHeaderTO.*";
+                oListRequest.m_sFilterXml = "<c><n>RFIDOrderHeaderTO.Id</n><op>eq</op><v>" + i_lOrderId + "</v></c>";
+                dsRFIDOrderHeaderTO = m_oDataController.GetData(oListRequest);
 
                 if (i_lOrderId != -1 && i_lOrderLineId == -1 && i_lContainerId == -1)
                 {
-                    oTableNames.m_sSelection = "RFIDOrderLineTO.Id,RFIDOrderLineTO.OrderLineNumber,RFIDOrderLineTO.Quantity,RFIDOrderLineTO.ProductId,RFIDOrderLineTO.ProductName,ProductTO.ProductCode";
-                    oTableNames.m_sFilterXml = "<l><op>and</op><c><n>RFIDOrderLineTO.OrderID</n><op>eq</op><v>" + i_lOrderId + "</v></c><c><n>RFIDOrderLineTO.LineStatus</n><op>eq</op><v>" + (int)RFIDConstants.RFIDOrderLineStatus.VALIDATED + "</v></c></l>";
-                    dsRFIDOrderLineTO = m_oDataController.GetData(oTableNames);
+                    oListRequest.m_sSelection = "RFIDOrderLineTO.Id,RFIDOrderLineTO.OrderLineNumber,RFIDOrderLineTO.Quantity,RFIDOrderLineTO.ProductId,RFIDOrderLineTO.ProductName,ProductTO.ProductCode";
+                    oListRequest.m_sFilterXml = "<l><op>and</op><c><n>RFIDOrderLineTO.OrderID</n><op>eq</op><v>" + i_lOrderId + "</v></c><c><n>RFIDOrderLineTO.LineStatus</n><op>eq</op><v>" + (int)RFIDConstants.RFIDOrderLineStatus.VALIDATED + "</v></c></l>";
+                    dsRFIDOrderLineTO = m_oDataController.GetData(oListRequest);
 
-                    oTableNames.m_sSelection = "ContainerDetailTO.*";
+                    oListRequest.m_sSelection = "ContainerDetailTO.*";
 
-                    oTableNames.m_sFilterXml = "<l><op>and</op><c><n>ContainerDetailTO.OrderID</n><op>eq</op><v>" + i_lOrderId.ToString() +
+                    oListRequest.m_sFilterXml = "<l><op>and</op><c><n>ContainerDetailTO.OrderID</n><op>eq</op><v>" + i_lOrderId.ToString() +
                                                             "</v></c><c><n>ContainerDetailTO.Status</n><op>eq</op><v>" + (int)RFIDConstants.RFIDContainerStatus.PACKED +
                                                             "</v></c><c><n>ContainerDetailTO.ParentId</n><op>eq</op><v>" + -1 +
                                                             "</v></c><c><n>ContainerDetailTO.Id</n><op>gt</op><v>" + lMaxContainerId + "</v></c></l>";
 
-                    oTableNames.m_sPageCount = m_sSyncBackCycleCount;
-                    oTableNames.m_sOrderBy = "ContainerDetailTO.Id asc";
+                    oListRequest.m_sPageCount = m_sSyncBackCycleCount;
+                    oListRequest.m_sOrderBy = "ContainerDetailTO.Id asc";
 
-                    dsContainerDetailTO = m_oDataController.GetData(oTableNames);
+                    dsContainerDetailTO = m_oDataController.GetData(oListRequest);
 
-                    oTableNames.m_sPageCount = null;
+                    oListRequest.m_sPageCount = null;
                 }
                 else
                     return null;
@@ -176,7 +176,7 @@ namespace PeltaZo
                 if (dsRFIDOrderHeaderTO != null && dsRFIDOrderHeaderTO.Tables[0].Rows.Count > 0)
                     sSegmentId = dsRFIDOrderHeaderTO.Tables[0].Rows[0]["SegmentId"].ToString();
 
-                oTableNames.m_sSelection = "ContainerDetailTO.ContainerId";
+                oListRequest.m_sSelection = "ContainerDetailTO.ContainerId";
                 string sParent = "";
 
                 DataRow[] drNonOrderSpecificRows = null;
@@ -364,21 +364,21 @@ namespace PeltaZo
                 string[] aParamNames = null;
                 string[] aParamValues = null;
 
-                ListRequest oTableNames = new ListRequest();
+                ListRequest oListRequest = new ListRequest();
 
                 //get bkend inst name
-                oTableNames.m_sSelection = "BackendInstanceTO.Instance";
-                oTableNames.m_sFilterXml = "<c><n>BackendInstanceTO.Id</n><op>eq</op><v>" + i_lBackendInstId + "</v></c>";
-                dsBackendInstance = m_oDataController.GetData(oTableNames);
+                oListRequest.m_sSelection = "BackendInstanceTO.Instance";
+                oListRequest.m_sFilterXml = "<c><n>BackendInstanceTO.Id</n><op>eq</op><v>" + i_lBackendInstId + "</v></c>";
+                dsBackendInstance = m_oDataController.GetData(oListRequest);
                 if (dsBackendInstance.Tables[0].Rows.Count == 0)
                     return null;
                 aReturn.Add(dsBackendInstance.Tables[0].Rows[0]["Instance"]);
 
 
                 //get param name and vlaue
-                oTableNames.m_sSelection = "BackendInstanceTO.Id,BackendInstanceTO.ParamName,BackendInstParamTO.ParamValue";
+                oListRequest.m_sSelection = "BackendInstanceTO.Id,BackendInstanceTO.ParamName,BackendInstParamTO.ParamValue";
                 dsBackendInstance = null;
-                dsBackendInstance = m_oDataController.GetData(oTableNames);
+                dsBackendInstance = m_oDataController.GetData(oListRequest);
                 if (dsBackendInstance != null && dsBackendInstance.Tables[0].Rows.Count > 0)
                 {
                     aParamNames = new string[dsBackendInstance.Tables[0].Rows.Count];

@@ -133,7 +133,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 			long lOrderId = 0,
 				 lLineId = 0;
 
-			object x = 0;
+			object oRecordsAffected = 0;
 
 			int i,
 				iStatus = 0;
@@ -149,7 +149,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 			bool[] oFlags;
 			ArrayList oOrderIds = new ArrayList();
 			ArrayList oLineIds = new ArrayList();
-			string sTimeStamp = GetCurrentLoggedOnUser();
+			string sEditWho = GetCurrentLoggedOnUser();
 			bool bLookedUpStatus = false;
 			string sSQL = "";
 			iSets = (i_aEpcTags.Length + 99) / 100;
@@ -221,7 +221,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 						// No longer need to retrieve the container with a "Select *" - just update the status field
 						rs.Fields["STATUS"].Value = iStatus;
 						rs.Fields["EDITDATE"].Value = System.DateTime.Now;
-						rs.Fields["EDITWHO"].Value = sTimeStamp;
+						rs.Fields["EDITWHO"].Value = sEditWho;
 
 						rs.MoveNext();
 
@@ -257,7 +257,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 				try
 				{
 					oADO = GetADODBConnection(oDBPersistence);
-					oADO.Execute(sSQL, out x, (int)ADODB.ExecuteOptionEnum.adExecuteNoRecords);
+					oADO.Execute(sSQL, out oRecordsAffected, (int)ADODB.ExecuteOptionEnum.adExecuteNoRecords);
 					oADO.Close();
 				}
 				catch (Exception e)
@@ -283,7 +283,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 				try
 				{
 					oADO = GetADODBConnection(oDBPersistence);
-					oADO.Execute(sSQL, out x, (int)ADODB.ExecuteOptionEnum.adExecuteNoRecords);
+					oADO.Execute(sSQL, out oRecordsAffected, (int)ADODB.ExecuteOptionEnum.adExecuteNoRecords);
 					oADO.Close();
 				}
 				catch (Exception e)
@@ -323,7 +323,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 			try
 			{
 				oADO = GetADODBConnection(oDBPersistence);
-				oADO.Execute(sSQL, out x, (int)ADODB.ExecuteOptionEnum.adExecuteNoRecords);
+				oADO.Execute(sSQL, out oRecordsAffected, (int)ADODB.ExecuteOptionEnum.adExecuteNoRecords);
 				oADO.Close();
 			}
 			catch (Exception e)

@@ -38,7 +38,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             
             ListRequest oListReq = new ListRequest();
             DataSet oDSRead = null;
-            int lIdHouseholding = 0;
+            int lReturnValue = 0;
             
             try
             {
@@ -85,7 +85,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                             + "</v></c></l>";  
                     oListReq.m_sSelection = "RFIDOrderHeaderTO.Id";
                     oDSRead = oPersistence.GetList(oListReq);
-                    lIdHouseholding = Convert.ToInt32(oDSRead.Tables[0].Rows[0]["Id"]);
+                    lReturnValue = Convert.ToInt32(oDSRead.Tables[0].Rows[0]["Id"]);
                 }
                 else
                 {
@@ -96,7 +96,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                     oRFIDOrderHeader.SetId(i_lID);
                     /*Invoke RDBMSPersistence.Update, which updates the RFIDORDER table with the RFIDOrderHeaderTO*/
                     oPersistence.Update(oRFIDOrderHeader);
-                    lIdHouseholding = i_lID;
+                    lReturnValue = i_lID;
                 }
                 //return the TO ID to the calling function
             }
@@ -105,7 +105,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                 throw;
             }
 
-            return lIdHouseholding;
+            return lReturnValue;
         }
 
         /// <summary>
@@ -478,7 +478,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             int iContType = 0;
             bool bFromBackend = false;
             //status of the current container
-            int iNxtHighCont = 0;
+            int iContainerStatus = 0;
             //sets the flag if a specific container is to be updated.
             bool bContSpecific = false;
             #endregion
@@ -486,99 +486,99 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             #region SQL Query
             //Creates the SQL Query String which will handle posted containers,
             //Status filter is provided in the Where clause
-            System.Text.StringBuilder oContainerInfoTOBuilder = new System.Text.StringBuilder();
+            System.Text.StringBuilder oQueryBuilder = new System.Text.StringBuilder();
             iContType = Convert.ToInt16(i_aKeys[0]);
-            oContainerInfoTOBuilder.Append("SELECT CONT1.ID,CONT1.CONTAINERID,CONT1.FROMBACKEND,CONT1.STATUS, CONT1.ORDERLINEID");
-            oContainerInfoTOBuilder.Append(" FROM CONTAINERDETAIL CONT1,RFIDORDERLINE");
-            oContainerInfoTOBuilder.Append(" WHERE CONT1.ORDERID = ");
-            oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[3]));
-            oContainerInfoTOBuilder.Append(" AND RFIDORDERLINE.ORDERID = ");
-            oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[3]));
-            oContainerInfoTOBuilder.Append(" AND (CONT1.ORDERLINEID <> -1 AND RFIDORDERLINE.ID = CONT1.ORDERLINEID )");
-            oContainerInfoTOBuilder.Append(" AND RFIDORDERLINE.PRODUCTID = ");
-            oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[1]));
-            oContainerInfoTOBuilder.Append(" AND RFIDORDERLINE.COMPANYID = ");
-            oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[2]));
-            oContainerInfoTOBuilder.Append(" AND (CONT1.CONTAINERTYPE = ");
-            oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[0]));
-            oContainerInfoTOBuilder.Append(" OR (CONT1.ISPARENT = 1");
-            oContainerInfoTOBuilder.Append(" AND CONT1.PARENTTYPE = ");
-            oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[0]));
-            oContainerInfoTOBuilder.Append(" ))");
+            oQueryBuilder.Append("SELECT CONT1.ID,CONT1.CONTAINERID,CONT1.FROMBACKEND,CONT1.STATUS, CONT1.ORDERLINEID");
+            oQueryBuilder.Append(" FROM CONTAINERDETAIL CONT1,RFIDORDERLINE");
+            oQueryBuilder.Append(" WHERE CONT1.ORDERID = ");
+            oQueryBuilder.Append(Convert.ToInt64(i_aKeys[3]));
+            oQueryBuilder.Append(" AND RFIDORDERLINE.ORDERID = ");
+            oQueryBuilder.Append(Convert.ToInt64(i_aKeys[3]));
+            oQueryBuilder.Append(" AND (CONT1.ORDERLINEID <> -1 AND RFIDORDERLINE.ID = CONT1.ORDERLINEID )");
+            oQueryBuilder.Append(" AND RFIDORDERLINE.PRODUCTID = ");
+            oQueryBuilder.Append(Convert.ToInt64(i_aKeys[1]));
+            oQueryBuilder.Append(" AND RFIDORDERLINE.COMPANYID = ");
+            oQueryBuilder.Append(Convert.ToInt64(i_aKeys[2]));
+            oQueryBuilder.Append(" AND (CONT1.CONTAINERTYPE = ");
+            oQueryBuilder.Append(Convert.ToInt64(i_aKeys[0]));
+            oQueryBuilder.Append(" OR (CONT1.ISPARENT = 1");
+            oQueryBuilder.Append(" AND CONT1.PARENTTYPE = ");
+            oQueryBuilder.Append(Convert.ToInt64(i_aKeys[0]));
+            oQueryBuilder.Append(" ))");
             if (i_aKeys.Length > 4)
             {
                 if (i_aKeys[4].Equals("Line"))
                 {
-                    oContainerInfoTOBuilder.Append(" AND CONT1.ORDERLINEID = ");
-                    oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[5]));
+                    oQueryBuilder.Append(" AND CONT1.ORDERLINEID = ");
+                    oQueryBuilder.Append(Convert.ToInt64(i_aKeys[5]));
                     bStowsoForce = true;
                     lOrderLineId = Convert.ToInt64(i_aKeys[5]);
                 }
                 else
                 {
-                    oContainerInfoTOBuilder.Append(" AND CONT1.ID = ");
-                    oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[5]));
+                    oQueryBuilder.Append(" AND CONT1.ID = ");
+                    oQueryBuilder.Append(Convert.ToInt64(i_aKeys[5]));
                     bContSpecific = true;
                 }
             }
 
             if (i_aKeys.Length == 8 )
             {
-                oContainerInfoTOBuilder.Append(" AND CONT1.ID = ");
-                oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[7]));
+                oQueryBuilder.Append(" AND CONT1.ID = ");
+                oQueryBuilder.Append(Convert.ToInt64(i_aKeys[7]));
                 bContSpecific = true;
             }
             if (bContSpecific)
-                oContainerInfoTOBuilder.Append(" AND CONT1.STATUS IN (" + (int)RFIDStatus.Download + ", "  +
+                oQueryBuilder.Append(" AND CONT1.STATUS IN (" + (int)RFIDStatus.Download + ", "  +
                     (int)RFIDStatus.Pick + ", " + (int)RFIDStatus.Validate + ")");
             else
-                oContainerInfoTOBuilder.Append(" AND CONT1.STATUS = " + (int)RFIDStatus.Download);
-            oContainerInfoTOBuilder.Append(" UNION ALL ");
-            oContainerInfoTOBuilder.Append("SELECT CONT1.ID,CONT1.CONTAINERID,CONT1.FROMBACKEND,CONT1.STATUS, CONT1.ORDERLINEID");
-            oContainerInfoTOBuilder.Append(" FROM CONTAINERDETAIL CONT1,RFIDORDERLINE");
-            oContainerInfoTOBuilder.Append(" WHERE CONT1.ORDERID = ");
-            oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[3]));
-            oContainerInfoTOBuilder.Append(" AND RFIDORDERLINE.ORDERID = ");
-            oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[3]));
-            oContainerInfoTOBuilder.Append(" AND (CONT1.ORDERLINEID = -1 AND RFIDORDERLINE.ID = ");
-            oContainerInfoTOBuilder.Append(" (SELECT MIN(CONT2.ORDERLINEID) FROM CONTAINERDETAIL CONT2 WHERE CONT2.PARENTID = CONT1.ID))");
-            oContainerInfoTOBuilder.Append(" AND RFIDORDERLINE.PRODUCTID = ");
-            oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[1]));
-            oContainerInfoTOBuilder.Append(" AND RFIDORDERLINE.COMPANYID = ");
-            oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[2]));
-            oContainerInfoTOBuilder.Append(" AND (CONT1.CONTAINERTYPE = ");
-            oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[0]));
-            oContainerInfoTOBuilder.Append(" OR (CONT1.ISPARENT = 1");
-            oContainerInfoTOBuilder.Append(" AND CONT1.PARENTTYPE = ");
-            oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[0]));
-            oContainerInfoTOBuilder.Append(" ))");
+                oQueryBuilder.Append(" AND CONT1.STATUS = " + (int)RFIDStatus.Download);
+            oQueryBuilder.Append(" UNION ALL ");
+            oQueryBuilder.Append("SELECT CONT1.ID,CONT1.CONTAINERID,CONT1.FROMBACKEND,CONT1.STATUS, CONT1.ORDERLINEID");
+            oQueryBuilder.Append(" FROM CONTAINERDETAIL CONT1,RFIDORDERLINE");
+            oQueryBuilder.Append(" WHERE CONT1.ORDERID = ");
+            oQueryBuilder.Append(Convert.ToInt64(i_aKeys[3]));
+            oQueryBuilder.Append(" AND RFIDORDERLINE.ORDERID = ");
+            oQueryBuilder.Append(Convert.ToInt64(i_aKeys[3]));
+            oQueryBuilder.Append(" AND (CONT1.ORDERLINEID = -1 AND RFIDORDERLINE.ID = ");
+            oQueryBuilder.Append(" (SELECT MIN(CONT2.ORDERLINEID) FROM CONTAINERDETAIL CONT2 WHERE CONT2.PARENTID = CONT1.ID))");
+            oQueryBuilder.Append(" AND RFIDORDERLINE.PRODUCTID = ");
+            oQueryBuilder.Append(Convert.ToInt64(i_aKeys[1]));
+            oQueryBuilder.Append(" AND RFIDORDERLINE.COMPANYID = ");
+            oQueryBuilder.Append(Convert.ToInt64(i_aKeys[2]));
+            oQueryBuilder.Append(" AND (CONT1.CONTAINERTYPE = ");
+            oQueryBuilder.Append(Convert.ToInt64(i_aKeys[0]));
+            oQueryBuilder.Append(" OR (CONT1.ISPARENT = 1");
+            oQueryBuilder.Append(" AND CONT1.PARENTTYPE = ");
+            oQueryBuilder.Append(Convert.ToInt64(i_aKeys[0]));
+            oQueryBuilder.Append(" ))");
             if (i_aKeys.Length > 4)
             {
                 if (i_aKeys[4].Equals("Line"))
                 {
-                    oContainerInfoTOBuilder.Append(" AND CONT1.ORDERLINEID = ");
-                    oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[5]));
+                    oQueryBuilder.Append(" AND CONT1.ORDERLINEID = ");
+                    oQueryBuilder.Append(Convert.ToInt64(i_aKeys[5]));
                     bStowsoForce = true;
                     lOrderLineId = Convert.ToInt64(i_aKeys[5]);
                 }
                 else
                 {
-                    oContainerInfoTOBuilder.Append(" AND CONT1.ID = ");
-                    oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[5]));
+                    oQueryBuilder.Append(" AND CONT1.ID = ");
+                    oQueryBuilder.Append(Convert.ToInt64(i_aKeys[5]));
                     bContSpecific = true;
                 }
             }
             if (i_aKeys.Length == 8)
             {
-                oContainerInfoTOBuilder.Append(" AND CONT1.ID = ");
-                oContainerInfoTOBuilder.Append(Convert.ToInt64(i_aKeys[7]));
+                oQueryBuilder.Append(" AND CONT1.ID = ");
+                oQueryBuilder.Append(Convert.ToInt64(i_aKeys[7]));
                 bContSpecific = true;
             }
             if (bContSpecific)
-                oContainerInfoTOBuilder.Append(" AND CONT1.STATUS IN (" + (int)RFIDStatus.Download + ", " +
+                oQueryBuilder.Append(" AND CONT1.STATUS IN (" + (int)RFIDStatus.Download + ", " +
                     (int)RFIDStatus.Pick + ", " + (int)RFIDStatus.Validate + ")");
             else
-                oContainerInfoTOBuilder.Append(" AND CONT1.STATUS = " + (int)RFIDStatus.Download);
+                oQueryBuilder.Append(" AND CONT1.STATUS = " + (int)RFIDStatus.Download);
             lOrderId = Convert.ToInt64(i_aKeys[3]);
             #endregion
 
@@ -586,7 +586,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             RDBMSPersistence oPersistence = new RDBMSPersistence();
             DataSet oStowsoDS = null;
             //Gets the matching containers from CONTAINERDETAIL
-            oStowsoDS = oPersistence.GetDataSetFromQuery(oContainerInfoTOBuilder.ToString());
+            oStowsoDS = oPersistence.GetDataSetFromQuery(oQueryBuilder.ToString());
             try
             {
                 if (oStowsoDS.Tables[0].Rows.Count > 0)
@@ -597,13 +597,13 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                         lContainerId = Convert.ToInt64(oStowsoDS.Tables[0].Rows[i]["Id"]);
                         sEPCContainerId = oStowsoDS.Tables[0].Rows[i]["ContainerId"].ToString();
                         bFromBackend = Convert.ToBoolean(oStowsoDS.Tables[0].Rows[i]["FromBackend"]);
-                        iNxtHighCont = Convert.ToInt16(oStowsoDS.Tables[0].Rows[i]["Status"]);
+                        iContainerStatus = Convert.ToInt16(oStowsoDS.Tables[0].Rows[i]["Status"]);
                         
                         UpdateEPCTag(lContainerId, i_aTags[i], i_aHumanRdbltags[i], sEPCContainerId,
                             Convert.ToInt16(i_aKeys[0]), bFromBackend, bContSpecific);
                         //If Complete line or complete stoWso has been marked as posted
                         //then update the Line and OrderHeader Status as not needed for Container Count MoveUp
-                        if (iNxtHighCont == (int)RFIDStatus.Download && !bStowsoForce)
+                        if (iContainerStatus == (int)RFIDStatus.Download && !bStowsoForce)
                         {
                             //Updates the PrevLine Id to switch in between multiple ordeline id
                             lOrderLineId = Convert.ToInt64(oStowsoDS.Tables[0].Rows[i]["OrderLineId"]);
@@ -782,24 +782,24 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             int iPrevContainerStatus = 0;
             DataSet oContainerDataSet;
             //Build the query to fetch the Container ID, coresponding LineID, order ID and the order flags.
-            System.Text.StringBuilder oContainerInfoTOBuilder = new System.Text.StringBuilder();
-            oContainerInfoTOBuilder.Append("SELECT CONTAINERDETAIL.ID, CONTAINERDETAIL.ORDERID, CONTAINERDETAIL.ORDERLINEID, ");
-            oContainerInfoTOBuilder.Append("RFIDORDERHEADER.SYNCWITHHOST, RFIDORDERHEADER.COMMISSIONEACHES ");
-            oContainerInfoTOBuilder.Append("FROM CONTAINERDETAIL, RFIDORDERHEADER WHERE (");
+            System.Text.StringBuilder oQueryBuilder = new System.Text.StringBuilder();
+            oQueryBuilder.Append("SELECT CONTAINERDETAIL.ID, CONTAINERDETAIL.ORDERID, CONTAINERDETAIL.ORDERLINEID, ");
+            oQueryBuilder.Append("RFIDORDERHEADER.SYNCWITHHOST, RFIDORDERHEADER.COMMISSIONEACHES ");
+            oQueryBuilder.Append("FROM CONTAINERDETAIL, RFIDORDERHEADER WHERE (");
             for (i = 0; i < i_aEpcTags.Length; i++)
             {
-                oContainerInfoTOBuilder.Append("CONTAINERDETAIL.EPCCONTAINERID = '");
-                oContainerInfoTOBuilder.Append((i_aEpcTags[i] ?? "").Replace("'", "''"));
+                oQueryBuilder.Append("CONTAINERDETAIL.EPCCONTAINERID = '");
+                oQueryBuilder.Append((i_aEpcTags[i] ?? "").Replace("'", "''"));
                 if (i != i_aEpcTags.Length - 1)
-                    oContainerInfoTOBuilder.Append("' OR ");
+                    oQueryBuilder.Append("' OR ");
             }
-            oContainerInfoTOBuilder.Append("') ");
-            oContainerInfoTOBuilder.Append("AND RFIDORDERHEADER.ID = CONTAINERDETAIL.ORDERID ");
-            oContainerInfoTOBuilder.Append("ORDER BY CONTAINERDETAIL.ORDERID, CONTAINERDETAIL.ORDERLINEID");
+            oQueryBuilder.Append("') ");
+            oQueryBuilder.Append("AND RFIDORDERHEADER.ID = CONTAINERDETAIL.ORDERID ");
+            oQueryBuilder.Append("ORDER BY CONTAINERDETAIL.ORDERID, CONTAINERDETAIL.ORDERLINEID");
 
             RDBMSPersistence oPersistence = new RDBMSPersistence();
             //Actually calls the query
-            oContainerDataSet = oPersistence.GetDataSetFromQuery(oContainerInfoTOBuilder.ToString());
+            oContainerDataSet = oPersistence.GetDataSetFromQuery(oQueryBuilder.ToString());
                 
             //If containers are found, iterate through every container and change its status
 

@@ -88,9 +88,9 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 				oListRequest.m_sOrderBy = null;
 				oListRequest.m_sPageCount = null;
 				RDBMSPersistence oRDBMSPersistence = new RDBMSPersistence();
-				long lAlocationRuleId = oRDBMSPersistence.GetCount(oListRequest);
+				long lMaxAttributesId = oRDBMSPersistence.GetCount(oListRequest);
 
-				return lAlocationRuleId;
+				return lMaxAttributesId;
 			}
 			catch 
 			{
@@ -720,13 +720,13 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             }
         }
 
-        private void DeleteRFIDContainer(int i_lOrderID, int i_lOrderLineNumber)
+        private void DeleteRFIDContainer(int i_lOrderID, int i_lOrderLineID)
         {
             try
             {
                 string sFilter = "<l><op>and</op>" +
                     "<c><n>ContainerDetailTO.OrderID</n><op>eq</op><v>" + i_lOrderID + "</v></c>" +
-                    "<c><n>ContainerDetailTO.OrderLineID</n><op>eq</op><v>" + i_lOrderLineNumber + "</v></c>" +
+                    "<c><n>ContainerDetailTO.OrderLineID</n><op>eq</op><v>" + i_lOrderLineID + "</v></c>" +
                     "</l>";
                 RDBMSPersistence oRDBMSPersistence = new RDBMSPersistence();
                 oRDBMSPersistence.Delete("ContainerDetailTO", sFilter);

@@ -290,7 +290,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 				foreach (XmlNode oChildNode in oXmlDoc.ChildNodes) 
 				{
 					if (oChildNode.Name.Equals("l"))
-						sQueryString = sQueryString + "(" + ProcesssLogical(oChildNode, i_oParameterValues)+")";
+						sQueryString = sQueryString + "(" + ProcessLogical(oChildNode, i_oParameterValues)+")";
 					else
 						if (oChildNode.Name.Equals("c"))
 						sQueryString = sQueryString + ProcessCondition(oChildNode, i_oParameterValues);
@@ -307,7 +307,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
          * Input: xmlNode which will contain the xml node being processed, 
          *          list which will be updated progresivly with each sql element.
          */
-		private string ProcesssLogical(XmlNode oNode, ArrayList i_oParameterValues)
+		private string ProcessLogical(XmlNode oNode, ArrayList i_oParameterValues)
 		{
 			string sOperator =null;
 			string sSqlString =null; 
@@ -318,9 +318,9 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 				if (oChildNode.Name.Equals("l"))
 				{
 					if (sSqlString.Equals(""))
-						sSqlString = sSqlString + "(" + ProcesssLogical(oChildNode, i_oParameterValues)+")";
+						sSqlString = sSqlString + "(" + ProcessLogical(oChildNode, i_oParameterValues)+")";
 					else
-						sSqlString = sSqlString  + sOperator+ "(" + ProcesssLogical(oChildNode, i_oParameterValues) + ")";
+						sSqlString = sSqlString  + sOperator+ "(" + ProcessLogical(oChildNode, i_oParameterValues) + ")";
                     
 				}
 				else
@@ -472,11 +472,11 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 			// Check the Select using Sum() or Count()
 			  int iStartIndex = asSelects[0].IndexOf('(')+1;
 			  int length = asSelects[0].Length - 1 - iStartIndex;
-			  string s = asSelects[0].Substring(iStartIndex,length);
-			  if (s.Equals("*"))
+			  string sArgument = asSelects[0].Substring(iStartIndex,length);
+			  if (sArgument.Equals("*"))
 			  {}
 			  else
-				  asSelects[0] = asSelects[0].Replace(s+")",SplitString(asSelects[0],'.')[1]);
+				  asSelects[0] = asSelects[0].Replace(sArgument+")",SplitString(asSelects[0],'.')[1]);
 			  i_oRequest.m_sSelection = asSelects[1]; //remove any selection values if passed
 			  GetFrom(ref sFrom ,SplitString(asSelects[1],'.'));
                   	if (TableMapping.oMapping.Contains(asSelects[1].Trim()))
@@ -553,11 +553,11 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 			// Check the Select using Sum() or Count()
 			  int iStartIndex = asSelects[0].IndexOf('(')+1;
 			  int length = asSelects[0].Length - 1 - iStartIndex;
-			  string s = asSelects[0].Substring(iStartIndex,length);
-			  if (s.Equals("*"))
+			  string sArgument = asSelects[0].Substring(iStartIndex,length);
+			  if (sArgument.Equals("*"))
 			  {}
 			  else
-				  asSelects[0] = asSelects[0].Replace(s+")",SplitString(asSelects[0],'.')[1]);
+				  asSelects[0] = asSelects[0].Replace(sArgument+")",SplitString(asSelects[0],'.')[1]);
 			  i_oRequest.m_sSelection = asSelects[1]; //remove any selection values if passed
 			  GetFrom(ref sFrom ,SplitString(asSelects[1],'.'));
                   	if (TableMapping.oMapping.Contains(asSelects[1].Trim()))
@@ -629,8 +629,8 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 				asClass[0] = asValues[0];
 				i_sField = asClass[0] + "." + asClass[1];
 			}
-            Type ccType = oAssembly.GetType("com.solralio.scm.rfid.to." + asClass[0], true);
-			MethodInfo oClassMethod = ccType.GetMethod("Get" + asClass[1]);
+            Type oType = oAssembly.GetType("com.solralio.scm.rfid.to." + asClass[0], true);
+			MethodInfo oClassMethod = oType.GetMethod("Get" + asClass[1]);
 			return oClassMethod.ReturnType;
 		}
 
@@ -749,7 +749,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
          */
 		public ArrayList Delete(string i_sTOName, ArrayList i_oIds)
 		{
-    		ArrayList retail = new ArrayList();
+    		ArrayList oExceptions = new ArrayList();
 			string sError = null;
 			i_sTOName = i_sTOName.Substring(0,i_sTOName.Length-2);
 		    string sSql = null;
@@ -798,7 +798,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
                 if (bAppexceptionflag)
                     throw new Exception(sError);
             }
-			return retail;
+			return oExceptions;
 		}
 
         public void Delete(string i_sTOName, string i_sFilter)
@@ -912,10 +912,10 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 			IEnumerator keyEnum = keys.GetEnumerator();
 			while(keyEnum.MoveNext())
 			{
-				Type ccType = i_oBaseTO.GetType((string)keyEnum.Current);
-				if (ccType!=null)
+				Type oType = i_oBaseTO.GetType((string)keyEnum.Current);
+				if (oType!=null)
 				{
-					switch (ccType.Name)
+					switch (oType.Name)
 					{
 						case "DateTime":
 							i_oCommand.Parameters.Add("@"+keyEnum.Current,i_oBaseTO.Get((string)keyEnum.Current));
@@ -954,10 +954,10 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 			while(keyEnum.MoveNext())
 				if (!primaryKeys.Contains((string)keyEnum.Current))
 				{
-					Type ccType = i_oBaseTO.GetType((string)keyEnum.Current);
-					if (ccType!=null)
+					Type oType = i_oBaseTO.GetType((string)keyEnum.Current);
+					if (oType!=null)
 					{
-						switch (ccType.Name)
+						switch (oType.Name)
 						{
 							case "DateTime":
 								i_oCommand.Parameters.Add("@"+keyEnum.Current,i_oBaseTO.Get((string)keyEnum.Current));
@@ -985,8 +985,8 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 			primaryKeyEnum = primaryKeys.GetEnumerator();
 			while(primaryKeyEnum.MoveNext())
 			{
-				Type ccType = i_oBaseTO.GetType((string)primaryKeyEnum.Current);
-				switch (ccType.Name)
+				Type oType = i_oBaseTO.GetType((string)primaryKeyEnum.Current);
+				switch (oType.Name)
 				{
 					case "DateTime":
 						i_oCommand.Parameters.Add("@"+primaryKeyEnum.Current,i_oBaseTO.Get((string)primaryKeyEnum.Current));
@@ -1154,10 +1154,10 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
                     break;
             }
             sFilterCond = sFilterCond + " AND (STATUS=10 OR STATUS=15) ";
-            string strQuerytoExeucute = "UPDATE CONTAINERDETAIL SET STATUS=15 where " + sFilterCond;            
+            string sQuery = "UPDATE CONTAINERDETAIL SET STATUS=15 where " + sFilterCond;            
             OleDbConnection oConnection = GetConnection();
 			OleDbCommand oCommand = GetCommand();
-			oCommand.CommandText = strQuerytoExeucute;
+			oCommand.CommandText = sQuery;
 			oCommand.Connection = oConnection;
 			oConnection.Open();
 			try
@@ -1204,8 +1204,8 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
             ListRequest oLR = new ListRequest();
             DataSet oDataSet = null;
             ArrayList oList = null;
-            string sValue = "";
-            string sValue1 = "";
+            string sName = "";
+            string sVal = "";
             oList = GetTemplateLabelData(i_iTemplateID);
             if (oList == null)
             {
@@ -1217,9 +1217,9 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
                     oList = new ArrayList();
                     for (int i = 0; i < oDataSet.Tables[0].Rows.Count; i++)
                     {
-                        sValue = oDataSet.Tables[0].Rows[i]["Name"].ToString();
-                        sValue1 = oDataSet.Tables[0].Rows[i]["Val"].ToString();
-                        oList.Add(new string[] { sValue, sValue1 });
+                        sName = oDataSet.Tables[0].Rows[i]["Name"].ToString();
+                        sVal = oDataSet.Tables[0].Rows[i]["Val"].ToString();
+                        oList.Add(new string[] { sName, sVal });
                     }
                     CacheTemplateLabelData(i_iTemplateID, oList);
                 }
@@ -1364,7 +1364,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
             }
         }
 
-        public void DeleteChildRowsAndUpdate(DataSet i_oChangedDs, long[] i_oIds, string[] as_Qurey)
+        public void DeleteChildRowsAndUpdate(DataSet i_oChangedDs, long[] i_oIds, string[] as_Query)
         {
             OleDbConnection oConnection = GetConnection();
             oConnection.Open();
@@ -1379,13 +1379,13 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
             {
                 for (int i = 0; i < i_oIds.Length; i++)
                 {
-                    for (int j = 0; j < as_Qurey.Length - 1; j++)
+                    for (int j = 0; j < as_Query.Length - 1; j++)
                     {
-                        oCommand.CommandText = as_Qurey[j] + i_oIds[i] + ")";        
+                        oCommand.CommandText = as_Query[j] + i_oIds[i] + ")";        
                         oCommand.ExecuteNonQuery();
                     }
                 }
-                oCommand.CommandText = as_Qurey[as_Qurey.Length - 1];
+                oCommand.CommandText = as_Query[as_Query.Length - 1];
                 oDataAdapter.Fill(oDataSet);
                   
                 oDataAdapter.Update(i_oChangedDs.Tables[0]);
@@ -1605,21 +1605,21 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
         public ProductForCommision AutoIncrementProduct(long i_lProductID, string i_sCompanyPrefix,
                     long i_lCount, string i_sEncodeType, bool i_bCommissionEaches)
         {
-			ProductForCommision rs = new ProductForCommision();
-			rs.bRetValue = true;
-			rs.lCaseIndicatorDigit = 0;
-			rs.lEachIndicatorDigit = 0;
-			rs.lPalletIndicatorDigit = 0;
-			rs.lSerialNumberLast = 1;
-			rs.o_error="";
-			rs.o_value=0;
-			rs.sItemRef64="";
-			rs.sItemRef96="";
+			ProductForCommision oProduct = new ProductForCommision();
+			oProduct.bRetValue = true;
+			oProduct.lCaseIndicatorDigit = 0;
+			oProduct.lEachIndicatorDigit = 0;
+			oProduct.lPalletIndicatorDigit = 0;
+			oProduct.lSerialNumberLast = 1;
+			oProduct.o_error="";
+			oProduct.o_value=0;
+			oProduct.sItemRef64="";
+			oProduct.sItemRef96="";
 
             bool bSerialUpdated = false;
             bool bForceFailure = false;
             int iCount=1;
-            rs.bRetValue = false;
+            oProduct.bRetValue = false;
             OleDbConnection oConnection = GetConnection();
             
 			OleDbDataReader oDataReader = null;
@@ -1636,112 +1636,112 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 					oDataReader.Read();
 
 					if(!oDataReader.IsDBNull(0))
-                        rs.sItemRef96 = Convert.ToString(oDataReader.GetValue(0));
+                        oProduct.sItemRef96 = Convert.ToString(oDataReader.GetValue(0));
 					if(!oDataReader.IsDBNull(1))
-                        rs.sItemRef64 = Convert.ToString(oDataReader.GetValue(1));
+                        oProduct.sItemRef64 = Convert.ToString(oDataReader.GetValue(1));
 					if (!oDataReader.IsDBNull(2)) 
-						rs.lPalletIndicatorDigit = Convert.ToInt32(oDataReader.GetValue(2));
+						oProduct.lPalletIndicatorDigit = Convert.ToInt32(oDataReader.GetValue(2));
                     else 
-						rs.lPalletIndicatorDigit = 0;
+						oProduct.lPalletIndicatorDigit = 0;
 
 					if (i_sEncodeType =="SGTIN96")
 					{
-						if (rs.lPalletIndicatorDigit.ToString().Length + i_sCompanyPrefix.Length + rs.sItemRef96.Length !=13)
+						if (oProduct.lPalletIndicatorDigit.ToString().Length + i_sCompanyPrefix.Length + oProduct.sItemRef96.Length !=13)
 						{
-							rs.o_error =  "lblItemReference";
-							rs.bRetValue = false;
+							oProduct.o_error =  "lblItemReference";
+							oProduct.bRetValue = false;
 							oDataReader.Close();																	
 							oConnection.Close();					
-							return rs;
+							return oProduct;
 						}
 					}
 					else if (i_sEncodeType =="SGTIN64")
 					{
-						if (rs.lPalletIndicatorDigit.ToString().Length + i_sCompanyPrefix.Length + rs.sItemRef64.Length !=13)
+						if (oProduct.lPalletIndicatorDigit.ToString().Length + i_sCompanyPrefix.Length + oProduct.sItemRef64.Length !=13)
 						{
-							rs.o_error =  "lblItemReference";
-							rs.bRetValue = false;
+							oProduct.o_error =  "lblItemReference";
+							oProduct.bRetValue = false;
 							oDataReader.Close();																	
 							oConnection.Close();					
-							return rs;
+							return oProduct;
 						}
 					}
 					if (!oDataReader.IsDBNull(3))
-						rs.lCaseIndicatorDigit = Convert.ToInt32(oDataReader.GetValue(3));
+						oProduct.lCaseIndicatorDigit = Convert.ToInt32(oDataReader.GetValue(3));
 					else 
-						rs.lCaseIndicatorDigit = 0;
+						oProduct.lCaseIndicatorDigit = 0;
 					if (i_sEncodeType =="SGTIN96")
 					{
-						if (rs.lCaseIndicatorDigit.ToString().Length + i_sCompanyPrefix.Length + rs.sItemRef96.Length !=13)
+						if (oProduct.lCaseIndicatorDigit.ToString().Length + i_sCompanyPrefix.Length + oProduct.sItemRef96.Length !=13)
 						{
-							rs.o_error =  "lblItemReference";
-							rs.bRetValue = false;
+							oProduct.o_error =  "lblItemReference";
+							oProduct.bRetValue = false;
 							oDataReader.Close();																	
 							oConnection.Close();					
-							return rs;
+							return oProduct;
 						}
 					}
 					else if (i_sEncodeType =="SGTIN64")
 					{
-						if (rs.lCaseIndicatorDigit.ToString().Length + i_sCompanyPrefix.Length + rs.sItemRef64.Length !=13)
+						if (oProduct.lCaseIndicatorDigit.ToString().Length + i_sCompanyPrefix.Length + oProduct.sItemRef64.Length !=13)
 						{
-							rs.o_error =  "lblItemReference";
-							rs.bRetValue = false;
+							oProduct.o_error =  "lblItemReference";
+							oProduct.bRetValue = false;
 							oDataReader.Close();																	
 							oConnection.Close();					
-							return rs;
+							return oProduct;
 						}
 					}
 					if (!oDataReader.IsDBNull(4))
-                        rs.lEachIndicatorDigit = Convert.ToInt32(oDataReader.GetValue(4));
+                        oProduct.lEachIndicatorDigit = Convert.ToInt32(oDataReader.GetValue(4));
                     else 
-						rs.lEachIndicatorDigit = 0;
+						oProduct.lEachIndicatorDigit = 0;
 					if (i_bCommissionEaches)
 						if (i_sEncodeType =="SGTIN96")
 					{
-						if (rs.lEachIndicatorDigit.ToString().Length + i_sCompanyPrefix.Length + rs.sItemRef96.Length !=13)
+						if (oProduct.lEachIndicatorDigit.ToString().Length + i_sCompanyPrefix.Length + oProduct.sItemRef96.Length !=13)
 						{
-							rs.o_error =  "lblItemReference";
-							rs.bRetValue = false;
+							oProduct.o_error =  "lblItemReference";
+							oProduct.bRetValue = false;
 							oDataReader.Close();																	
 							oConnection.Close();					
-							return rs;
+							return oProduct;
 						}
 					}
 					else if (i_sEncodeType =="SGTIN64")
 					{
-						if (rs.lEachIndicatorDigit.ToString().Length + i_sCompanyPrefix.Length + rs.sItemRef64.Length !=13)
+						if (oProduct.lEachIndicatorDigit.ToString().Length + i_sCompanyPrefix.Length + oProduct.sItemRef64.Length !=13)
 						{
-							rs.o_error =  "lblItemReference";
-							rs.bRetValue = false;
+							oProduct.o_error =  "lblItemReference";
+							oProduct.bRetValue = false;
 							oDataReader.Close();																	
 							oConnection.Close();					
-							return rs;
+							return oProduct;
 						}
 					}
 					if (!oDataReader.IsDBNull(5)) 
-						rs.o_value = Convert.ToInt64(oDataReader.GetValue(5));
+						oProduct.o_value = Convert.ToInt64(oDataReader.GetValue(5));
 					else
-						rs.o_value = 0;
+						oProduct.o_value = 0;
 					if (!oDataReader.IsDBNull(6)) 
-						rs.lSerialNumberLast = Convert.ToInt64(oDataReader.GetValue(6)); 
+						oProduct.lSerialNumberLast = Convert.ToInt64(oDataReader.GetValue(6)); 
 					else 
-						rs.lSerialNumberLast = 0;
+						oProduct.lSerialNumberLast = 0;
 					// Compare the End Serial Number for the vendor. If End is reached for 
 					// the Vendor then break and sent a message
-					if (rs.o_value + i_lCount -1 > rs.lSerialNumberLast)
+					if (oProduct.o_value + i_lCount -1 > oProduct.lSerialNumberLast)
 					{
 						// Exceeding Product Serial no than the allocated Serial No Range
-						rs.o_error = "lblProdSerialExceed";		// Logic Off Product Serial No Exceed
-						rs.bRetValue = false;
+						oProduct.o_error = "lblProdSerialExceed";		// Logic Off Product Serial No Exceed
+						oProduct.bRetValue = false;
 						oDataReader.Close();																	
 						oConnection.Close();					
-						return rs;
+						return oProduct;
 					}
 					oDataReader.Close();
 					oCommandUpdate.Parameters.Clear();
-					oCommandUpdate.Parameters.Add("@1",(rs.o_value + i_lCount));
-					oCommandUpdate.Parameters.Add("@2",rs.o_value);
+					oCommandUpdate.Parameters.Add("@1",(oProduct.o_value + i_lCount));
+					oCommandUpdate.Parameters.Add("@2",oProduct.o_value);
 					// Update to the latest serial reference number.
 					if(oCommandUpdate.ExecuteNonQuery()==1)
 						bSerialUpdated = true;
@@ -1779,8 +1779,8 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 						iCount++;
 				}
 			}  // End of While
-			rs.bRetValue = !bForceFailure;
-			return rs;
+			oProduct.bRetValue = !bForceFailure;
+			return oProduct;
 		} //End of Function
 
         /// <summary>
