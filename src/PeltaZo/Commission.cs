@@ -90,7 +90,7 @@ namespace PeltaZo
                     else
                         i_bCanCommissionEaches = true;
 
-                    if ((i_lContainerid != -1) && (Convert.ToInt32(dsOrder.Tables[0].Rows[0]["ContainerType"]) == 15))
+                    if ((i_lContainerid != -1) && (Convert.ToInt32(dsOrder.Tables[0].Rows[0]["ContainerType"]) == ContainerType.Each))
                         if (dsOrder.Tables[0].Rows[0]["IsParent"] == System.DBNull.Value || Convert.ToInt32(dsOrder.Tables[0].Rows[0]["IsParent"]) == 0)
                             if (!i_bCanCommissionEaches)
                                 return "lblCannotCommissionEaches";
@@ -204,11 +204,11 @@ namespace PeltaZo
                     sbHierarchy.Append(" FROM CONTAINERDETAIL CONT1");
                     sbHierarchy.Append(" WHERE CONT1.ORDERID = " + i_lOrderID);
                     sbHierarchy.Append(" AND CONT1.ORDERLINEID = -1 ");
-                    sbHierarchy.Append(" AND (CONT1.CONTAINERTYPE = " + 5);
+                    sbHierarchy.Append(" AND (CONT1.CONTAINERTYPE = " + ContainerType.Pallet);
                     sbHierarchy.Append(" OR (CONT1.ISPARENT = 1");
-                    sbHierarchy.Append(" AND CONT1.PARENTTYPE = " + 5);
+                    sbHierarchy.Append(" AND CONT1.PARENTTYPE = " + ContainerType.Pallet);
                     sbHierarchy.Append(" ))");
-                    sbHierarchy.Append(" AND CONT1.STATUS = " + 5);
+                    sbHierarchy.Append(" AND CONT1.STATUS = " + ContainerDetailStatus.Created);
                     sbHierarchy.Append(" AND CONT1.HASCHILDREN = 1");
 
                     if (i_lLineID != -1)
@@ -263,13 +263,13 @@ namespace PeltaZo
 
                 if (i_lContainerID == -1)
                 {
-                    strSelectWhere = strSelectWhere + "AND CONT1.STATUS = " + 5 + " ";
+                    strSelectWhere = strSelectWhere + "AND CONT1.STATUS = " + ContainerDetailStatus.Created + " ";
                 }
                 else
                 {
-                    strSelectWhere = strSelectWhere + "AND ((CONT1.STATUS = " + 5 + ") OR ";
-                    strSelectWhere = strSelectWhere + "(CONT1.STATUS = " + 10 + ") OR ";
-                    strSelectWhere = strSelectWhere + "(CONT1.STATUS = " + 15 + ")) ";
+                    strSelectWhere = strSelectWhere + "AND ((CONT1.STATUS = " + ContainerDetailStatus.Created + ") OR ";
+                    strSelectWhere = strSelectWhere + "(CONT1.STATUS = " + ContainerDetailStatus.Commissioned + ") OR ";
+                    strSelectWhere = strSelectWhere + "(CONT1.STATUS = " + ContainerDetailStatus.Printed + ")) ";
                 }
 
                 if (bCommissionEaches)
@@ -470,8 +470,8 @@ namespace PeltaZo
                                     if (lUnitsPallets != 0)
                                     {
                                         oPalletEncode = new Encode();
-                                        strRetVal = GetFilterAndItemRef(i_sEncodeType, 5, lPalletIndDigit, lCaseIndDigit, lEachIndDigit, sItemRef64, sItemRef96, sCompanyPrefix, ref sFilterValue, ref sItemRef);
-                                        oPalletEncode.EncodeTag(i_sEncodeType, lUnitsPallets, sCompanyPrefix, Convert.ToInt32(lCompPrefixIndex), sItemRef, strSerialReference, 5);
+                                        strRetVal = GetFilterAndItemRef(i_sEncodeType, ContainerType.Pallet, lPalletIndDigit, lCaseIndDigit, lEachIndDigit, sItemRef64, sItemRef96, sCompanyPrefix, ref sFilterValue, ref sItemRef);
+                                        oPalletEncode.EncodeTag(i_sEncodeType, lUnitsPallets, sCompanyPrefix, lCompPrefixIndex, sItemRef, strSerialReference, ContainerType.Pallet);
                                         if (bSameProductFlag == true)
                                             lValue += lUnitsPallets;
                                         else
@@ -484,8 +484,8 @@ namespace PeltaZo
                                     if (lUnitsCases != 0)
                                     {
                                         oCaseEncode = new Encode();
-                                        strRetVal = GetFilterAndItemRef(i_sEncodeType, 10, lPalletIndDigit, lCaseIndDigit, lEachIndDigit, sItemRef64, sItemRef96, sCompanyPrefix, ref sFilterValue, ref sItemRef);
-                                        oCaseEncode.EncodeTag(i_sEncodeType, lUnitsCases, sCompanyPrefix, Convert.ToInt32(lCompPrefixIndex), sItemRef, strSerialReference, 10);
+                                        strRetVal = GetFilterAndItemRef(i_sEncodeType, ContainerType.Case, lPalletIndDigit, lCaseIndDigit, lEachIndDigit, sItemRef64, sItemRef96, sCompanyPrefix, ref sFilterValue, ref sItemRef);
+                                        oCaseEncode.EncodeTag(i_sEncodeType, lUnitsCases, sCompanyPrefix, lCompPrefixIndex, sItemRef, strSerialReference, ContainerType.Case);
                                         if (bSameProductFlag == true)
                                             lValue += lUnitsCases;
                                         else
@@ -497,8 +497,8 @@ namespace PeltaZo
                                     if (lUnitEaches != 0)
                                     {
                                         oEachEncode = new Encode();
-                                        strRetVal = GetFilterAndItemRef(i_sEncodeType, 15, lPalletIndDigit, lCaseIndDigit, lEachIndDigit, sItemRef64, sItemRef96, sCompanyPrefix, ref sFilterValue, ref sItemRef);
-                                        oEachEncode.EncodeTag(i_sEncodeType, lUnitEaches, sCompanyPrefix, Convert.ToInt32(lCompPrefixIndex), sItemRef, strSerialReference, 15);
+                                        strRetVal = GetFilterAndItemRef(i_sEncodeType, ContainerType.Each, lPalletIndDigit, lCaseIndDigit, lEachIndDigit, sItemRef64, sItemRef96, sCompanyPrefix, ref sFilterValue, ref sItemRef);
+                                        oEachEncode.EncodeTag(i_sEncodeType, lUnitEaches, sCompanyPrefix, lCompPrefixIndex, sItemRef, strSerialReference, ContainerType.Each);
                                         if (bSameProductFlag == true)
                                             lValue += lUnitEaches;
                                         else
@@ -522,7 +522,7 @@ namespace PeltaZo
                                     if (lUnitsPallets != 0)
                                     {
                                         sEncodingRequest = "5_" + sRequestId;
-                                        strRetVal = GetFilterAndItemRef(i_sEncodeType, 5, lPalletIndDigit, lCaseIndDigit, lEachIndDigit, sItemRef64, sItemRef96, sCompanyPrefix, ref sFilterValue, ref sItemRef);
+                                        strRetVal = GetFilterAndItemRef(i_sEncodeType, ContainerType.Pallet, lPalletIndDigit, lCaseIndDigit, lEachIndDigit, sItemRef64, sItemRef96, sCompanyPrefix, ref sFilterValue, ref sItemRef);
                                         if (strRetVal.Trim().Length > 0)
                                             return strRetVal;
 
@@ -538,7 +538,7 @@ namespace PeltaZo
                                     if (lUnitsCases != 0)
                                     {
                                         sEncodingRequest = "10_" + sRequestId;
-                                        strRetVal = GetFilterAndItemRef(i_sEncodeType, 10, lPalletIndDigit, lCaseIndDigit, lEachIndDigit, sItemRef64, sItemRef96, sCompanyPrefix, ref sFilterValue, ref sItemRef);
+                                        strRetVal = GetFilterAndItemRef(i_sEncodeType, ContainerType.Case, lPalletIndDigit, lCaseIndDigit, lEachIndDigit, sItemRef64, sItemRef96, sCompanyPrefix, ref sFilterValue, ref sItemRef);
                                         if (strRetVal.Trim().Length > 0)
                                             return strRetVal;
 
@@ -554,7 +554,7 @@ namespace PeltaZo
                                     if (lUnitEaches != 0)
                                     {
                                         sEncodingRequest = "15_" + sRequestId;
-                                        strRetVal = GetFilterAndItemRef(i_sEncodeType, 15, lPalletIndDigit, lCaseIndDigit, lEachIndDigit, sItemRef64, sItemRef96, sCompanyPrefix, ref sFilterValue, ref sItemRef);
+                                        strRetVal = GetFilterAndItemRef(i_sEncodeType, ContainerType.Each, lPalletIndDigit, lCaseIndDigit, lEachIndDigit, sItemRef64, sItemRef96, sCompanyPrefix, ref sFilterValue, ref sItemRef);
                                         if (strRetVal.Trim().Length > 0)
                                             return strRetVal;
 
@@ -577,11 +577,11 @@ namespace PeltaZo
                         if (iGlobeRangerExists == 1)
                         {
                             if ((i_lLineID != -1 && i_lContainerID == -1) || (i_lLineID != -1 && i_lContainerID != -1))
-                                m_oDataController.UpdateOrderLineStatus(i_lLineID, 10);
+                                m_oDataController.UpdateOrderLineStatus(i_lLineID, OrderLineStatus.InProcess);
                             if (i_lLineID == -1 && i_lContainerID == -1)
-                                m_oDataController.UpdateOrderLineStatusBasedOnOrder(i_lOrderID, 10);
+                                m_oDataController.UpdateOrderLineStatusBasedOnOrder(i_lOrderID, OrderLineStatus.InProcess);
 
-                            m_oDataController.UpdateOrderStatus(i_lOrderID, 10);
+                            m_oDataController.UpdateOrderStatus(i_lOrderID, OrdStatus.InProcess);
                         }
                         return strRetVal;
                     }
@@ -623,29 +623,29 @@ namespace PeltaZo
             switch (i_sEncodeType)
             {
                 case "SGTIN64":
-                    if (i_nContainerType == 5)
+                    if (i_nContainerType == ContainerType.Pallet)
                     {
-                        io_sItemRef = i_lPalletIndDigit.ToString() + i_sItemRef64.ToString();
+                        io_sItemRef = i_lPalletIndDigit.ToString() + i_sItemRef64;
                         io_sFilterValue = "All Others";
                     }
-                    else if (i_nContainerType == 10)
+                    else if (i_nContainerType == ContainerType.Case)
                     {
-                        io_sItemRef = i_lCaseIndDigit.ToString() + i_sItemRef64.ToString();
+                        io_sItemRef = i_lCaseIndDigit.ToString() + i_sItemRef64;
                         io_sFilterValue = "Standard Trade Item Grouping";
                     }
                     else
                     {
-                        io_sItemRef = i_lEachIndDigit.ToString() + i_sItemRef64.ToString();
+                        io_sItemRef = i_lEachIndDigit.ToString() + i_sItemRef64;
                         io_sFilterValue = "Retail Consumer Trade Item";
                     }
                     break;
                 case "SGTIN96":
-                    if (i_nContainerType == 5)
+                    if (i_nContainerType == ContainerType.Pallet)
                     {
                         io_sItemRef = i_lPalletIndDigit.ToString() + i_sItemRef96;
                         io_sFilterValue = "All Others";
                     }
-                    else if (i_nContainerType == 10)
+                    else if (i_nContainerType == ContainerType.Case)
                     {
                         io_sItemRef = i_lCaseIndDigit.ToString() + i_sItemRef96;
                         io_sFilterValue = "Standard Trade Item Grouping";
@@ -790,7 +790,7 @@ namespace PeltaZo
 
             if (dsContainerDetail != null)
                 if (dsContainerDetail.Tables[0].Rows.Count > 0)
-                    if (Convert.ToInt32(dsContainerDetail.Tables[0].Rows[0]["ContainerType"]) == 15)
+                    if (Convert.ToInt32(dsContainerDetail.Tables[0].Rows[0]["ContainerType"]) == ContainerType.Each)
                         if (dsContainerDetail.Tables[0].Rows[0]["IsParent"] == System.DBNull.Value || Convert.ToInt32(dsContainerDetail.Tables[0].Rows[0]["IsParent"]) == 0)
                             if (Convert.ToInt32(dsContainerDetail.Tables[0].Rows[0]["CommissionEaches"]) != 1)
                                 return false;

@@ -147,14 +147,10 @@ namespace PeltaZo
 
 		public DataSet GetDataBySQL(string i_sSQL, string i_sParameterNames, string i_sParameterValues)
 		{
-			DataSet oDataSet = null;
-
 			try
 			{
-				oDataSet = oPersistence.GetDataSetFromQuery(i_sSQL, i_sParameterNames,
+				return oPersistence.GetDataSetFromQuery(i_sSQL, i_sParameterNames,
 					i_sParameterValues);
-
-				return oDataSet;			
 			}
 			catch 
 			{
@@ -198,7 +194,7 @@ namespace PeltaZo
 				oContainerTO.SetParentId(i_lParentId);
 				oContainerTO.SetQuantity(i_dQuantity);
 				oContainerTO.SetContainerType(i_iContainerType);
-				oContainerTO.SetStatus(5);
+				oContainerTO.SetStatus(ContainerDetailStatus.Created);
 				oContainerTO.SetHasChildren(i_bHasChildren);
 				oContainerTO.SetFromBackend(false);
 
@@ -282,7 +278,7 @@ namespace PeltaZo
 						if (lPrevOrderLineId != 0 && lOrderLineId != lPrevOrderLineId)
 						{
 							if (this.AllChildrenClosed(lPrevOrderLineId, false) == true)
-								UpdateOrderLineStatus(lPrevOrderLineId, 15);
+								UpdateOrderLineStatus(lPrevOrderLineId, OrderLineStatus.Closed);
 						}
 			
 						lPrevOrderLineId = lOrderLineId;
@@ -290,10 +286,10 @@ namespace PeltaZo
 					}
 		
 					if (this.AllChildrenClosed(lPrevOrderLineId, false) == true)
-						UpdateOrderLineStatus(lPrevOrderLineId, 15);
+						UpdateOrderLineStatus(lPrevOrderLineId, OrderLineStatus.Closed);
 
 					if (this.AllChildrenClosed(lOrderId, true) == true)
-						UpdateOrderStatus(lOrderId, 20);
+						UpdateOrderStatus(lOrderId, OrdStatus.Closed);
 				}
 			}
 			catch 
@@ -310,9 +306,9 @@ namespace PeltaZo
 			
 				oReq.m_sSelection = "ContainerDetailTO.Id";
 				if (i_bOrder)
-	               oReq.m_sFilterXml  = "<l><op>and</op><c><n>ContainerDetailTO.OrderID</n><op>eq</op><v>" + i_lID + "</v></c><c><n>ContainerDetailTO.Status</n><op>ne</op><v>" + 25 +      "</v></c></l>";
+	               oReq.m_sFilterXml  = "<l><op>and</op><c><n>ContainerDetailTO.OrderID</n><op>eq</op><v>" + i_lID + "</v></c><c><n>ContainerDetailTO.Status</n><op>ne</op><v>" + ContainerDetailStatus.Closed +      "</v></c></l>";
 				else
-	               oReq.m_sFilterXml  = "<l><op>and</op><c><n>ContainerDetailTO.OrderLineID</n><op>eq</op><v>" + i_lID + "</v></c><c><n>ContainerDetailTO.Status</n><op>ne</op><v>" + 25 +      "</v></c></l>";
+	               oReq.m_sFilterXml  = "<l><op>and</op><c><n>ContainerDetailTO.OrderLineID</n><op>eq</op><v>" + i_lID + "</v></c><c><n>ContainerDetailTO.Status</n><op>ne</op><v>" + ContainerDetailStatus.Closed +      "</v></c></l>";
 				oReq.m_sPageCount = "1";
 
 				DataSet data;
@@ -425,14 +421,7 @@ namespace PeltaZo
             Encode i_PalletEncode, Encode i_CaseEncode, Encode i_EachEncode)
         {
             
-            int iCount = 0;
-
             long lContainerId = 0;
-            long lPalletCount = 0;
-            long lCaseCount = 0;
-            long lEachCount = 0;
-            long lTotalCount = 0;
-            bool bUpdateTag = false;
             long lPalletIndex = 0;
             long lCaseIndex = 0;
             long lEachIndex = 0;
@@ -445,8 +434,6 @@ namespace PeltaZo
 
             bool bSingleRowUpdate = false;
             bool bFromBackend = false;
-
-            int lLineCaseCount = 0;
 
             string sHexaDecimalTag = "";
             string sHumanTag = "";
@@ -470,14 +457,14 @@ namespace PeltaZo
             if (i_lContainerID == -1)
             {
                 sLineFilter = sLineFilter +
-                    "AND CONT1.STATUS = " + 5 + " ";
+                    "AND CONT1.STATUS = " + ContainerDetailStatus.Created + " ";
             }
             else
             {
                 sLineFilter = sLineFilter +
-                    "AND ((CONT1.STATUS = " + 5 + ") OR " +
-                    "(CONT1.STATUS = " + 10 + ") OR " +
-                    "(CONT1.STATUS = " + 15 + ")) ";
+                    "AND ((CONT1.STATUS = " + ContainerDetailStatus.Created + ") OR " +
+                    "(CONT1.STATUS = " + ContainerDetailStatus.Commissioned + ") OR " +
+                    "(CONT1.STATUS = " + ContainerDetailStatus.Printed + ")) ";
             }
 
             
@@ -485,9 +472,9 @@ namespace PeltaZo
 
             if (i_lPalletCount != 0)
             {
-                sWhereStatement = " ( CONT1.CONTAINERTYPE = " + 5 + " OR " + 
+                sWhereStatement = " ( CONT1.CONTAINERTYPE = " + ContainerType.Pallet + " OR " + 
                     " (CONT1.ISPARENT = 1 " + 
-                    " AND CONT1.PARENTTYPE = " + 5 + ")) ";
+                    " AND CONT1.PARENTTYPE = " + ContainerType.Pallet + ")) ";
 
                 if (i_lCaseCount != 0)
                     sWhereStatement = sWhereStatement + " OR ";
@@ -495,18 +482,18 @@ namespace PeltaZo
 
             if (i_lCaseCount != 0)
             {
-                sWhereStatement = sWhereStatement + " ( CONT1.CONTAINERTYPE = " + 10 + " OR " +
+                sWhereStatement = sWhereStatement + " ( CONT1.CONTAINERTYPE = " + ContainerType.Case + " OR " +
                     " (CONT1.ISPARENT = 1 " +
-                    " AND CONT1.PARENTTYPE = " + 10 + ")) ";
+                    " AND CONT1.PARENTTYPE = " + ContainerType.Case + ")) ";
 
                 if (i_lEachCount != 0)
                     sWhereStatement = sWhereStatement + " OR ";
             }
 
             if (i_lEachCount != 0)
-                sWhereStatement = sWhereStatement + " ( CONT1.CONTAINERTYPE = " + 15 + " OR " +
+                sWhereStatement = sWhereStatement + " ( CONT1.CONTAINERTYPE = " + ContainerType.Each + " OR " +
                     " (CONT1.ISPARENT = 1 " +
-                    " AND CONT1.PARENTTYPE = " + 15 + ")) ";
+                    " AND CONT1.PARENTTYPE = " + ContainerType.Each + ")) ";
 
             sWhereStatement = " AND (" + sWhereStatement + ")";
 
@@ -538,7 +525,6 @@ namespace PeltaZo
                 oADODBConnection = this.GetADODBConnection();
 
                 ADODB.Recordset oRecordset = new ADODB.RecordsetClass();
-                ADODB.Recordset oCaseRecordset = new ADODB.RecordsetClass();
 
                 oRecordset.CursorLocation =
                     CursorLocationEnum.adUseClient;
@@ -569,7 +555,7 @@ namespace PeltaZo
 
                         lType = System.Convert.ToInt16(oRecordset.Fields["CONTAINERTYPE"].Value);
 
-                        if (lType == 5)
+                        if (lType == ContainerType.Pallet)
                         {
                             oRecordset.Fields["EPCCONTAINERID"].Value =
                                 i_PalletEncode.HexaDecimalTags[lPalletIndex];
@@ -586,7 +572,7 @@ namespace PeltaZo
                             ++lPalletIndex;
                         }
 
-                        if (lType == 10)
+                        if (lType == ContainerType.Case)
                         {
                             oRecordset.Fields["EPCCONTAINERID"].Value =
                                 i_CaseEncode.HexaDecimalTags[lCaseIndex];
@@ -605,7 +591,7 @@ namespace PeltaZo
 
                         }
 
-                        if (lType == 15)
+                        if (lType == ContainerType.Each)
                         {
                             oRecordset.Fields["EPCCONTAINERID"].Value =
                                 i_EachEncode.HexaDecimalTags[lEachIndex];
@@ -624,9 +610,9 @@ namespace PeltaZo
                                             
 
                         oRecordset.Fields["STATUS"].Value =
-                            10;
+                            ContainerDetailStatus.Commissioned;
 
-                        if (bFromBackend == true && lType == 5)
+                        if (bFromBackend == true && lType == ContainerType.Pallet)
                         {
                             if (htbTags.ContainsKey(sContainerId) == false)
                             {
@@ -642,8 +628,6 @@ namespace PeltaZo
 
 
 
-				        ++iCount;
-
                         oRecordset.MoveNext();
                     }
 
@@ -658,13 +642,9 @@ namespace PeltaZo
                     foreach (DictionaryEntry oDictionaryEntry in htbTags)
                     {
 						
-                        Object sContainerName = null;
-                        asTags = null;
-
-                        sContainerName = oDictionaryEntry.Key;
-                        asTags = (String[])(oDictionaryEntry.Value);
+                        asTags = (String[])oDictionaryEntry.Value;
 						
-                        oPersistence.UpdateEPCTag(0, asTags[0],asTags[1], sContainerName.ToString(), 5, true, bSingleRowUpdate);
+                        oPersistence.UpdateEPCTag(0, asTags[0],asTags[1], oDictionaryEntry.Key.ToString(), ContainerType.Pallet, true, bSingleRowUpdate);
                     }
                 }
 

@@ -22,7 +22,6 @@ namespace PeltaZo
 
             int lUnitsPerPallet;
             int lUnitsPerCase;
-            int iOrderLinesExplodedCount;
 
             DataSet dsOrderDetails = null;
 
@@ -90,8 +89,8 @@ namespace PeltaZo
 
             try
             {
-                lPallets = System.Math.DivRem((long)(int)i_dQuantity, (long)i_lMaxEachesPerPallet, out lExtraEaches);
-                lCasesPerPallet = System.Math.DivRem((long)i_lMaxEachesPerPallet, (long)i_lMaxEachesPerCase, out lExtraCases);
+                lPallets = System.Math.DivRem((int)i_dQuantity, i_lMaxEachesPerPallet, out lExtraEaches);
+                lCasesPerPallet = System.Math.DivRem(i_lMaxEachesPerPallet, i_lMaxEachesPerCase, out lExtraCases);
                 switch (i_lExplosionType)
                 {
                     //Explode a Sales order company PLT/CASE/EACH into its parts
@@ -106,7 +105,7 @@ namespace PeltaZo
                         if (lCasesPerPallet == 0)
                             lPallets = 0;
 
-                        lCases = System.Math.DivRem((long)(int)i_dQuantity, (long)i_lMaxEachesPerCase, out lExtraCases);
+                        lCases = System.Math.DivRem((int)i_dQuantity, i_lMaxEachesPerCase, out lExtraCases);
                         FillPallets(i_lOrderID, i_lOrderLineID, lStartSequencing, i_lMaxEachesPerPallet, lPallets, i_lExplosionType,
                                         lCasesPerPallet, lCases - lPallets * lCasesPerPallet, i_lMaxEachesPerCase, 0);
                         break;
@@ -121,7 +120,7 @@ namespace PeltaZo
 
                     //Explode a Sales order company CASE/EACH into its parts
                     case RFIDConstants.EXPLODE_CASES_EACHES:
-                        lCases = System.Math.DivRem((long)(int)i_dQuantity, (long)i_lMaxEachesPerCase, out lExtraCases);
+                        lCases = System.Math.DivRem((int)i_dQuantity, i_lMaxEachesPerCase, out lExtraCases);
                         FillCases(i_lOrderID, i_lOrderLineID, ref lStartSequencing, i_lMaxEachesPerCase, lCases, i_lExplosionType, -1);
                         break;
 
@@ -134,7 +133,7 @@ namespace PeltaZo
 
                     //Explode a Sales order company  CASE into its parts
                     case RFIDConstants.EXPLODE_CASES:
-                        lCases = System.Math.DivRem((long)(int)i_dQuantity, (long)i_lMaxEachesPerCase, out lExtraCases);
+                        lCases = System.Math.DivRem((int)i_dQuantity, i_lMaxEachesPerCase, out lExtraCases);
                         FillCases(i_lOrderID, i_lOrderLineID, ref lStartSequencing, i_lMaxEachesPerCase, lCases, i_lExplosionType, -1);
                         break;
 
@@ -358,11 +357,8 @@ namespace PeltaZo
         private void FillEaches(long i_lOrderID, long i_lOrderLineId, ref long i_lStartSequence, double i_dQuantity, long i_lParentID)
         {
             int lEachCounter;
-            int iMaxEaches;
             
             DataAccess oDataController = new DataAccess();
-
-            iMaxEaches = (int)i_dQuantity + 1;
 
             try
             {

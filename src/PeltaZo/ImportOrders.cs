@@ -37,7 +37,6 @@ namespace PeltaZo
         {
             try
             {
-                System.String lstrserver = "";
                 bool lreturnVal = false;
 
                 System.Collections.ArrayList loArrlBack = null;

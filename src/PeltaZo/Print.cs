@@ -67,7 +67,6 @@ namespace PeltaZo
 
 		private System.String CreatePrinterXml(System.String[] i_sIds)
 		{
-			System.Text.StringBuilder lbuilder = new System.Text.StringBuilder();
 			System.Text.StringBuilder loPrintXMLBuilder = new System.Text.StringBuilder();
 			loPrintXMLBuilder.Append("<Print>");
 			loPrintXMLBuilder.Append("<PrinterName>");

@@ -42,10 +42,7 @@ namespace PeltaZo
             int iCountSynced = 0;
             Hashtable hashSynchd = null;
             ArrayList aBkndDetails = null;
-            ArrayList aParamNameValues = null;
             SyncBackWebService.Containers[] SyncContainersArr = null;
-            bool[] bStatusArr = null;
-            int[] iIdArr = null;
             long lMaxContainerId = -1;
 
             try
@@ -120,12 +117,10 @@ namespace PeltaZo
         public SyncBackWebService.Containers[] GetSyncContDtls(long i_lOrderId, long i_lOrderLineId, long i_lContainerId, ref long lMaxContainerId)
         {
             DataSet dsRFIDOrderHeaderTO = null;
-            bool bLoopFlag = false;
             DataSet dsContainerDetailTO = null;
             DataSet dsRFIDOrderLineTO = null;
             DataSet dsContainerDetail = null;
             SyncBackWebService.Containers syncContnrOb = null;
-            DataSet dsInternalContainerDtl = null;
             SyncBackWebService.Containers[] aSyncContnrOb = null;
 
             ListRequest oListRequest = new ListRequest();
@@ -182,7 +177,6 @@ namespace PeltaZo
                 DataRow[] drNonOrderSpecificRows = null;
 
                 ArrayList aSyncContnrOb_List = new ArrayList();
-                int j = 0;
 
                 //Non order specific containers
 
@@ -190,7 +184,6 @@ namespace PeltaZo
                 drNonOrderSpecificRows = dsContainerDetailTO.Tables[0].Select("OrderLineId=-1");
                 if (drNonOrderSpecificRows.Length > 0)
                 {
-                    bLoopFlag = true;
                     for (int l = 0; l < drNonOrderSpecificRows.Length; l++)
                     {
                         //fill 1st level for each container

@@ -45,13 +45,13 @@ namespace PeltaZo
 			strFilter = "<l><op>and</op><c><n>ContainerDetailTO.ParentId</n>" +
 				"<op>eq</op><v>" + i_lPalletId + "</v></c><c>" +
 				"<n>ContainerDetailTO.Status</n>" +
-				"<op>eq</op><v>" + (int)ContainerDetailStatus.Created + "</v></c>";
+				"<op>eq</op><v>" + ContainerDetailStatus.Created + "</v></c>";
 			
 			//if commission eaches not selected then exclude eaches since they will stay in created status
 			if(blnCommissionEaches == false)
 			{
 				strFilter+="<c><n>ContainerDetailTO.ContainerType</n>" +
-					"<op>ne</op><v>" + (int)ContainerType.Each + "</v></c>";
+					"<op>ne</op><v>" + ContainerType.Each + "</v></c>";
 			}//End of If Condition - blnCommissionEaches == false - to filter out eaches			
 
 			strFilter+="</l>";
@@ -123,12 +123,12 @@ namespace PeltaZo
 					sb.Append(")");
 					sb.Append(" OR (PARENTID IN (SELECT ID FROM CONTAINERDETAIL WHERE PARENTID = "
 						+ i_lPalletId + " AND CONTAINERTYPE = "
-						+ (int)ContainerType.Case + "))");
+						+ ContainerType.Case + "))");
 				}//End of If Condition - CommissionEaches - Need to explode Eaches 
 				else
 				{
 					sb.Append(" AND CONTAINERTYPE <> "
-						+ (int)ContainerType.Each + ")");					
+						+ ContainerType.Each + ")");					
 				}//End of Else Condition - CommissionEaches 
 	
 				sb.Append(" ORDER BY CONTAINERTYPE");
