@@ -30,8 +30,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 		}
 		public string GetUserId()
 		{
-			string userId = (string) m_oConnectionAttributes["user id"];
-			return userId;
+			return (string)m_oConnectionAttributes["user id"];
 		}
 		public string GetPassword()
 		{

@@ -103,7 +103,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 				string[] asStringValues = SplitString(asSelects[iCnt],' ');
 				if (TableMapping.oMapping.Contains(asStringValues[0].Trim()))
 				{
-					string sValue  = (string)TableMapping.oMapping[asStringValues[0].ToString()];
+					string sValue  = (string)TableMapping.oMapping[asStringValues[0]];
 					string[] asValues = SplitString(sValue,'.');
 					sNew = asValues[0].Substring(0,asValues[0].Length-2)+"."+asValues[1];
 				}
@@ -112,7 +112,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 					string[] asValues = SplitString(asStringValues[0],'.');					
 					sNew = asValues[0].Substring(0,asValues[0].Length-2)+"."+asValues[1];
 				}
-				sReplace = sReplace.Replace(asStringValues[0].ToString(),sNew);
+				sReplace = sReplace.Replace(asStringValues[0],sNew);
 			}
 			return sReplace;
 		}
@@ -407,7 +407,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 					break;
 				case "String":
 					oParameterValues.Add(i_sName);
-					oParameterValues.Add(Convert.ToString(i_sValue));
+					oParameterValues.Add(i_sValue);
 					i_oParameterValues.Add(oParameterValues);
 					break;
 				case "DateTime":
@@ -423,9 +423,9 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 				case "Boolean":
 					oParameterValues.Add(i_sName);
 					if (Convert.ToBoolean(i_sValue))
-						{int nRetValue = 1; oParameterValues.Add(nRetValue);}
+						oParameterValues.Add(1);
 					else if (Convert.ToBoolean(i_sValue) == false)
-						{int nRetValue = 0; oParameterValues.Add(nRetValue);}
+						oParameterValues.Add(0);
 					i_oParameterValues.Add(oParameterValues);
 					break;
 			}
@@ -467,7 +467,6 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
             double dRetValue = 0.0;
 			try
 			{
-			  Hashtable oTOs = new Hashtable();
 			  asSelects = SplitString(i_oRequest.GetSelection(),',');
 			// Check the Select using Sum() or Count()
 			  int iStartIndex = asSelects[0].IndexOf('(')+1;
@@ -548,7 +547,6 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 			try
 			{
                 long lRetValue = 0;
-			  Hashtable oTOs = new Hashtable();
 			  asSelects = SplitString(i_oRequest.GetSelection(),',');
 			// Check the Select using Sum() or Count()
 			  int iStartIndex = asSelects[0].IndexOf('(')+1;
@@ -671,7 +669,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 				oConnection.Open();
 				try
 				{
-				int iRetVal = oCommand.ExecuteNonQuery();				
+				oCommand.ExecuteNonQuery();
 				}
 				finally
 				{
@@ -921,19 +919,19 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 							i_oCommand.Parameters.Add("@"+keyEnum.Current,i_oBaseTO.Get((string)keyEnum.Current));
 							break;
 						case "Int32":
-							i_oCommand.Parameters.Add("@"+keyEnum.Current,Convert.ToInt32(i_oBaseTO.GetInt((string)keyEnum.Current)));
+							i_oCommand.Parameters.Add("@"+keyEnum.Current,i_oBaseTO.GetInt((string)keyEnum.Current));
 							break;
 						case "Int64":
-							i_oCommand.Parameters.Add("@"+keyEnum.Current,Convert.ToInt64(i_oBaseTO.GetLong((string)keyEnum.Current)));
+							i_oCommand.Parameters.Add("@"+keyEnum.Current,i_oBaseTO.GetLong((string)keyEnum.Current));
 							break;
 						case "String":
 							i_oCommand.Parameters.Add("@"+keyEnum.Current,i_oBaseTO.GetString((string)keyEnum.Current));
 							break;
 						case "Boolean":
-							i_oCommand.Parameters.Add("@"+keyEnum.Current, GetIntFromBool(Convert.ToBoolean(i_oBaseTO.GetBool((string)keyEnum.Current))));
+							i_oCommand.Parameters.Add("@"+keyEnum.Current, GetIntFromBool(i_oBaseTO.GetBool((string)keyEnum.Current)));
 							break;
 						case "Double":
-							i_oCommand.Parameters.Add("@"+keyEnum.Current, Convert.ToDouble(i_oBaseTO.GetDouble((string)keyEnum.Current)));
+							i_oCommand.Parameters.Add("@"+keyEnum.Current, i_oBaseTO.GetDouble((string)keyEnum.Current));
 							break;
 					}
 				}								
@@ -963,19 +961,19 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 								i_oCommand.Parameters.Add("@"+keyEnum.Current,i_oBaseTO.Get((string)keyEnum.Current));
 								break;
 							case "Int32":
-								i_oCommand.Parameters.Add("@"+keyEnum.Current,Convert.ToInt32(i_oBaseTO.GetInt((string)keyEnum.Current)));
+								i_oCommand.Parameters.Add("@"+keyEnum.Current,i_oBaseTO.GetInt((string)keyEnum.Current));
 								break;
 							case "Int64":
-								i_oCommand.Parameters.Add("@"+keyEnum.Current,Convert.ToInt64(i_oBaseTO.GetLong((string)keyEnum.Current)));
+								i_oCommand.Parameters.Add("@"+keyEnum.Current,i_oBaseTO.GetLong((string)keyEnum.Current));
 								break;
 							case "String":
 								i_oCommand.Parameters.Add("@"+keyEnum.Current,i_oBaseTO.GetString((string)keyEnum.Current));
 								break;
 							case "Boolean":
-								i_oCommand.Parameters.Add("@"+keyEnum.Current, GetIntFromBool(Convert.ToBoolean(i_oBaseTO.GetBool((string)keyEnum.Current))));
+								i_oCommand.Parameters.Add("@"+keyEnum.Current, GetIntFromBool(i_oBaseTO.GetBool((string)keyEnum.Current)));
 								break;
 							case "Double":
-								i_oCommand.Parameters.Add("@"+keyEnum.Current, Convert.ToDouble(i_oBaseTO.GetDouble((string)keyEnum.Current)));
+								i_oCommand.Parameters.Add("@"+keyEnum.Current, i_oBaseTO.GetDouble((string)keyEnum.Current));
 								break;
 						}
 					}								
@@ -992,19 +990,19 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 						i_oCommand.Parameters.Add("@"+primaryKeyEnum.Current,i_oBaseTO.Get((string)primaryKeyEnum.Current));
 						break;
 					case "Int32":
-						i_oCommand.Parameters.Add("@"+primaryKeyEnum.Current,Convert.ToInt32(i_oBaseTO.GetInt((string)primaryKeyEnum.Current)));
+						i_oCommand.Parameters.Add("@"+primaryKeyEnum.Current,i_oBaseTO.GetInt((string)primaryKeyEnum.Current));
 						break;
 					case "Int64":
-						i_oCommand.Parameters.Add("@"+primaryKeyEnum.Current,Convert.ToInt64(i_oBaseTO.GetLong((string)primaryKeyEnum.Current)));
+						i_oCommand.Parameters.Add("@"+primaryKeyEnum.Current,i_oBaseTO.GetLong((string)primaryKeyEnum.Current));
 						break;
 					case "String":
 						i_oCommand.Parameters.Add("@"+primaryKeyEnum.Current,i_oBaseTO.GetString((string)primaryKeyEnum.Current));
 						break;
 					case "Boolean":
-						i_oCommand.Parameters.Add("@"+primaryKeyEnum.Current, GetIntFromBool(Convert.ToBoolean(i_oBaseTO.GetBool((string)primaryKeyEnum.Current))));
+						i_oCommand.Parameters.Add("@"+primaryKeyEnum.Current, GetIntFromBool(i_oBaseTO.GetBool((string)primaryKeyEnum.Current)));
 						break;
 					case "Double":
-						i_oCommand.Parameters.Add("@"+primaryKeyEnum.Current, Convert.ToDouble(i_oBaseTO.GetDouble((string)primaryKeyEnum.Current)));
+						i_oCommand.Parameters.Add("@"+primaryKeyEnum.Current, i_oBaseTO.GetDouble((string)primaryKeyEnum.Current));
 						break;
 				}				
 			}
@@ -1082,9 +1080,9 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 							for (int iCol = 0; iCol < iSize; iCol++)
 							{
 								asVariables = (string[]) oList[iCol];
-								sName = asVariables[1].ToString().Remove(0,1);
+								sName = asVariables[1].Remove(0,1);
 								sVarDetail.Append("<variable name=\"");
-								sVarDetail.Append(asVariables[0].ToString());
+								sVarDetail.Append(asVariables[0]);
 								sVarDetail.Append("\" value=\"");
 								sVarDetail.Append(sName);
 								sVarDetail.Append("\">");
@@ -1162,8 +1160,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 			oConnection.Open();
 			try
 			{
-			int iRetVal = oCommand.ExecuteNonQuery();
-            return iRetVal;
+			return oCommand.ExecuteNonQuery();
 			}
 			finally
 			{
@@ -1827,7 +1824,6 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 			int				lContainerType = (int)i_lContainerType;
 			bool			bFromBackend = false;
 			bool			bContSpecific = i_lContainerID != -1;
-			int				lStatus = 0;
 			string			sSQLString = "";
 			string			sOrderRelated = "";
 			OleDbDataAdapter oDataAdapter = null;
@@ -1841,13 +1837,13 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 
 			if (i_lContainerID == -1)
 			{
-					sOrderRelated = sOrderRelated + "AND CONT1.STATUS = " + 5 + " ";
+					sOrderRelated = sOrderRelated + "AND CONT1.STATUS = " + (int)RFIDStatus.Download + " ";
 			}
 			else
 			{
-					sOrderRelated = sOrderRelated + "AND ((CONT1.STATUS = " + 5 + ") OR " +
-						"(CONT1.STATUS = " + 10 + ") OR " +
-						"(CONT1.STATUS = " + 15 + ")) " ;
+					sOrderRelated = sOrderRelated + "AND ((CONT1.STATUS = " + (int)RFIDStatus.Download + ") OR " +
+						"(CONT1.STATUS = " + (int)RFIDStatus.Pick + ") OR " +
+						"(CONT1.STATUS = " + (int)RFIDStatus.Validate + ")) " ;
 			}
 			sSQLString = "select * from ((select CONT1.ID,CONT1.CONTAINERID,CONT1.FROMBACKEND,CONT1.STATUS, CONT1.ORDERLINEID, "+
 				"CONT1.HUMANREADABLETAG,CONT1.EPCCONTAINERID from \t" +
@@ -1887,7 +1883,6 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
                         lContainerId = Convert.ToInt64(oDataSet.Tables[0].Rows[i]["Id"]);
                         sContainerId = oDataSet.Tables[0].Rows[i]["ContainerId"].ToString();
                         bFromBackend = Convert.ToBoolean(oDataSet.Tables[0].Rows[i]["FromBackend"]);
-                        lStatus = Convert.ToInt16(oDataSet.Tables[0].Rows[i]["Status"]);
                         UpdateEPCTag(lContainerId, i_aTags[i],
                         i_aHumanRdbltags[i], sContainerId,
                         lContainerType, bFromBackend, bContSpecific);
@@ -1914,7 +1909,7 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 			string i_sHostContainerId, int i_lContainerType,
 			bool i_bFromBackend, bool i_bContSpecific)
 		{
-			if (i_bFromBackend && i_lContainerType == 5)
+			if (i_bFromBackend && i_lContainerType == (int)RFIDConstants.RFIDContainerType.PALLET)
 				UpdateOtherContainers(i_sHostContainerId, i_lContainerType,
 					i_sEPCTag,i_sHumanReadableTag, i_bContSpecific);
 		}
@@ -1961,17 +1956,17 @@ namespace com.solralio.scm.rfid.persistence.rdbmspersistence
 					oContDetailTO.SetId(lContainerId);
 					oContDetailTO.SetEpcContainerId(i_sEpctag);
 					oContDetailTO.SetHumanReadableTag(i_sHumanReadableTag);
-					oContDetailTO.SetStatus(10);
+					oContDetailTO.SetStatus((int)RFIDStatus.Pick);
 					oContDetailTO.SetEditDate(System.DateTime.Now);
 					oContDetailTO.SetEditWho(GetCurrentLoggedOnUser());
 					Update(oContDetailTO); 
-					if (lStatus == 5)
+					if (lStatus == (int)RFIDStatus.Download)
 				    {
 					    if ((lOrderLineId != lCompareOrderLineId)||(lOrderId != lCompareOrderId))
 				        {
-						    UpdateOrderLineStatus(lOrderLineId,10);
+						    UpdateOrderLineStatus(lOrderLineId,(int)RFIDStatus.Pick);
                             if (lOrderId != lCompareOrderId)
-                                UpdateOrderStatus(lOrderId, 10);
+                                UpdateOrderStatus(lOrderId, (int)RFIDStatus.Pick);
 					    }
 					
 				    }
