@@ -42,8 +42,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
         public string UpdateCompany(int companyId, string OptionalType, string OptionalValue, string companyName, string primaryAddress, string primaryCity, string primaryState, string postalCode, string countryName, int partitionValue, string companyPrefix)
         {
             string sResult =null;
-            string sColumn=null;
-            bool procced = false;
+            bool bProceed = false;
             
             try
             {
@@ -54,8 +53,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                         if (IsCompanyPrefixIndexUnique(companyId, OptionalValue))
                         {
                             OptionalValue = (long.Parse(OptionalValue)).ToString();
-                            sColumn = "CageCode";
-                            procced = true;
+                            bProceed = true;
                         }
                         else
                         {
@@ -66,10 +64,9 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                 }
                 if (OptionalType == null && companyPrefix != null)
                 {
-                    sColumn = null;
-                    procced = true;
+                    bProceed = true;
                 }
-                if (procced)
+                if (bProceed)
                 {
                     CompanyTO oCT = new CompanyTO();
                     oCT.SetId(companyId);
@@ -111,8 +108,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
         public string UpdateCompany(int i_iCompanyId, bool i_bPrefixIndexValue,string i_sPrefixIndexValue, bool i_bCompanyName, string i_sCompanyName, bool i_bDescription, string i_sDescription, bool i_bPrimaryAddress, string i_sPrimaryAddress, bool i_bPrimaryCity, string i_sPrimaryCity, bool i_bPrimaryState, string i_sPrimaryState, bool i_bPostalCode, string i_sPostalCode, bool i_bCountryName ,string i_sCountryName, bool i_bPartitionValue, int i_iPartitionValue, bool i_bCompanyPrefix, string i_sCompanyPrefix, bool i_bSerialRefStart, string i_sSerialRefStart, bool i_bSerialRefNext, string i_sSerialRefNext, bool i_bSerialRefEnd, string i_sSerialRefEnd, int i_iPalletIndDigit, int i_iCaseIndDigit, int i_iEachIndDigit, int i_iExtensionDigit)
         {
             string sResult =null;
-            string sColumn=null;
-            bool procced = false;
+            bool bProceed = false;
             
             try
             {
@@ -121,8 +117,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                         if (IsCompanyPrefixIndexUnique(i_iCompanyId,i_sPrefixIndexValue))
                         {
                             i_sPrefixIndexValue = (long.Parse(i_sPrefixIndexValue)).ToString();
-                            sColumn = "CageCode";
-                            procced = true;
+                            bProceed = true;
                         }
                         else
                         {
@@ -132,14 +127,13 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 
                 if (i_sCompanyPrefix != null && sResult == null)
                 {
-                    sColumn = null;
-                    procced = true;
+                    bProceed = true;
                 }
 
                 if (i_sCompanyPrefix == null && i_sPrefixIndexValue == null)
-                    procced = true;
+                    bProceed = true;
 
-                if (procced)
+                if (bProceed)
                 {
                     CompanyTO oCT = new CompanyTO();
                     oCT.SetId(i_iCompanyId);
@@ -194,7 +188,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                         oCT.SetCountryName(i_sCountryName);
                     }
                     if (i_bPartitionValue)
-                        oCT.SetPartitionValue(Convert.ToInt64(i_iPartitionValue));
+                        oCT.SetPartitionValue(i_iPartitionValue);
                     if (i_bCompanyPrefix)
                     {
                         if (i_sCompanyPrefix == null)
@@ -481,7 +475,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                             sParamName = oDataRow["ParamName"].ToString();
 
                             BackendInstParamTO oBackendInstParamTO = new BackendInstParamTO();
-                            oBackendInstParamTO.SetInstanceId(Convert.ToInt64(i_iInstanceId));
+                            oBackendInstParamTO.SetInstanceId(i_iInstanceId);
                             oBackendInstParamTO.SetParamName(sParamName);
 
                             rdbmsPersistence.Create(oBackendInstParamTO);
@@ -609,8 +603,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
         public long GetCount(ListRequest i_oRequest)
         {
             RDBMSPersistence.RDBMSPersistence rdbmsPersistence = new RDBMSPersistence.RDBMSPersistence();
-            long lCount = rdbmsPersistence.GetCount(i_oRequest);
-            return lCount;
+            return rdbmsPersistence.GetCount(i_oRequest);
         }
 
         public void AddRFIDRead(string i_sEpcTag, string i_sActivityType, string i_sIndicatorDigit, string i_sSsccFirstDigit, int i_iActivityStatus, 
@@ -660,7 +653,6 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 
                 RDBMSPersistence.RDBMSPersistence rdbmsPersistence = new RDBMSPersistence.RDBMSPersistence();
                 rdbmsPersistence.Create(oRFIDReadTO);
-                rdbmsPersistence = null;
             }
             catch
             {
@@ -685,7 +677,6 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 
                 RDBMSPersistence.RDBMSPersistence rdbmsPersistence = new RDBMSPersistence.RDBMSPersistence();
                 rdbmsPersistence.Create(oRFIDReaderTO);
-                rdbmsPersistence = null;
             }
             catch
             {
@@ -711,7 +702,6 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 
                 RDBMSPersistence.RDBMSPersistence rdbmsPersistence = new RDBMSPersistence.RDBMSPersistence();
                 rdbmsPersistence.Update(oRFIDReaderTO);
-                rdbmsPersistence = null;
             }
             catch
             {
@@ -781,15 +771,13 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
         public DataSet GetData(ListRequest oRequest)
         {
             RDBMSPersistence.RDBMSPersistence rdbmsPersistence = new RDBMSPersistence.RDBMSPersistence();
-            DataSet dsData = rdbmsPersistence.GetList(oRequest);
-            return dsData;
+            return rdbmsPersistence.GetList(oRequest);
         }
 
         public DataSet GetDataBySql(string i_sSql)
         {
             RDBMSPersistence.RDBMSPersistence rdbmsPersistence = new RDBMSPersistence.RDBMSPersistence();
-            DataSet dsData = rdbmsPersistence.GetDataSetFromQuery(i_sSql);
-            return dsData;
+            return rdbmsPersistence.GetDataSetFromQuery(i_sSql);
         }
 
         public void InitializeConnection(Hashtable i_oConnectionAttributes)
@@ -811,7 +799,6 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 
                 RDBMSPersistence.RDBMSPersistence rdbmsPersistence = new RDBMSPersistence.RDBMSPersistence();
                 rdbmsPersistence.Create(oPrinterTO);
-                rdbmsPersistence = null;
             }
             catch
             {

@@ -100,17 +100,17 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 						oContainer.SetId(lId);
 						oContainer.SetEpcContainerId(i_sEpctag);
 						oContainer.SetHumanReadableTag(i_sHumanReadableTag);
-						oContainer.SetStatus(10);
+						oContainer.SetStatus((int)RFIDStatus.Pick);
 						oContainer.SetEditDate(DateTime.Now);
 						oContainer.SetEditWho(GetCurrentLoggedOnUser());
 						oPersistence.Update(oContainer);
-				        if (iPreviousStatus == 5)
+				        if (iPreviousStatus == (int)RFIDStatus.Download)
 				        {
 				            if (lPreviousOrderLineId != lFirstOrderLineId || lPreviousOrderId != lFirstOrderId)
 				            {
-				                UpdateOrderLineStatus(lPreviousOrderLineId, 10);
+				                UpdateOrderLineStatus(lPreviousOrderLineId, (int)RFIDStatus.Pick);
 				                if (lPreviousOrderId != lFirstOrderId)
-				                    UpdateOrderStatus(lPreviousOrderId, 10);
+				                    UpdateOrderStatus(lPreviousOrderId, (int)RFIDStatus.Pick);
 				            }
 				        }
 				        lFirstOrderId = lPreviousOrderId;
@@ -213,7 +213,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 								bLookedUpStatus=true;
 
 								if (!bIsFulfillment)
-									iStatus = 25;
+									iStatus = FINAL_CONTAINER_STATUS;
 								else
 									iStatus = i_lStatus;
 						}

@@ -260,8 +260,6 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                 ContainerDetailTO oContainerDetail = new ContainerDetailTO();
 
                 ListRequest oListReq = new ListRequest();
-                //variable used to return the ID to the calling method to set it on the ContainerDetailTO
-                int lReturnValue = 0;
 
 
                 //setting the TO with the passed intermediate ContainerDetail class members
@@ -398,8 +396,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 
         public long GetLastSerialNumberLong(string i_sTableName, string[][] i_aParameters)
         {
-            long sos = 55555;
-            return sos;
+            return 55555;
         }
         /// <summary>
         /// Get the Serial Number
@@ -409,8 +406,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
         /// <returns></returns>
         public string GetSerialNumber(string i_sTableName, string[][] i_aParameters)
         {
-            string sSerialNumber = "12345";
-            return sSerialNumber;
+            return "12345";
         }
 
         /// <summary>
@@ -650,9 +646,9 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             oContainer.SetEditWho(GetCurrentLoggedOnUser());
             oPersistence.Update(oContainer);
 
-            //Containers of type 5 downloaded from host also update the other containers
+            //Pallets downloaded from host also update the other containers
             //of the same host container
-            if (i_bFromBackend && i_lContainerType == 5)
+            if (i_bFromBackend && i_lContainerType == (int)RFIDConstants.RFIDContainerType.PALLET)
                 UpdateOtherContainers(i_sHostContainerId, i_lContainerType, i_sEPCTag, i_sHumanReadableTag,
                     i_bContSpecific);
         }
@@ -725,7 +721,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                 //Setting the TO with the new values
                 RFIDOrderLineTO oOrderLineTO = new RFIDOrderLineTO();
                 oOrderLineTO.SetId(i_lLineId);
-                oOrderLineTO.SetLineStatus((int)i_lStatus);
+                oOrderLineTO.SetLineStatus(i_lStatus);
                 //Setting the Audit fields
                 oOrderLineTO.SetEditDate(DateTime.Now);
                 oOrderLineTO.SetEditWho(GetCurrentLoggedOnUser());
@@ -751,7 +747,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             RFIDOrderHeaderTO oOrderTO = new RFIDOrderHeaderTO();
             //Setting the TO with the new values
             oOrderTO.SetId(i_lOrderId);
-            oOrderTO.SetOrderStatus((int)i_lStatus);
+            oOrderTO.SetOrderStatus(i_lStatus);
             //Setting the Audit fields
             oOrderTO.SetEditDate(DateTime.Now);
             oOrderTO.SetEditWho(GetCurrentLoggedOnUser());

@@ -28,7 +28,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             {
                 PrinterTO oPrinterTO = new PrinterTO();
 
-                oPrinterTO.SetId((long)i_iId);
+                oPrinterTO.SetId(i_iId);
                 oPrinterTO.SetPrinterName(i_sPrinterName);
                 oPrinterTO.SetDescription(i_sDescription);
                 oPrinterTO.SetShareLocation(i_sShareLocation);
@@ -38,7 +38,6 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 
                 RDBMSPersistence oRDBMSPersistence = new RDBMSPersistence();
                 oRDBMSPersistence.Update(oPrinterTO);
-                oRDBMSPersistence = null;
             }
             catch 
             {
@@ -88,9 +87,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
 				oListRequest.m_sOrderBy = null;
 				oListRequest.m_sPageCount = null;
 				RDBMSPersistence oRDBMSPersistence = new RDBMSPersistence();
-				long lMaxAttributesId = oRDBMSPersistence.GetCount(oListRequest);
-
-				return lMaxAttributesId;
+				return oRDBMSPersistence.GetCount(oListRequest);
 			}
 			catch 
 			{
@@ -434,7 +431,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                 if (oDataSet.Tables[0].Rows.Count > 0)
                 {
                     lOrderId = Convert.ToInt32(oDataSet.Tables[0].Rows[0]["Id"]);
-                    if (lOrderId > 0 && Convert.ToInt32(oDataSet.Tables[0].Rows[0]["OrderStatus"]) == 20 || Convert.ToInt32(oDataSet.Tables[0].Rows[0]["OrderStatus"]) == 15)
+                    if (lOrderId > 0 && Convert.ToInt32(oDataSet.Tables[0].Rows[0]["OrderStatus"]) == (int)RFIDStatus.Close || Convert.ToInt32(oDataSet.Tables[0].Rows[0]["OrderStatus"]) == (int)RFIDStatus.Validate)
                         bExists = true;
                 }
                 //Action =0 (do nothing),10 (add),20(update)
@@ -499,7 +496,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                     {
                         bExists = false;
                         bHasAddedLine = false;
-                        UpdateOrderStatus(lOrderId, 10); //Once all order lines received ready to enter
+                        UpdateOrderStatus(lOrderId, (int)RFIDStatus.Pick); //Once all order lines received ready to enter
                     }
                 }
             }
@@ -512,7 +509,7 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
             RFIDOrderHeaderTO oOrderHeader = new RFIDOrderHeaderTO();
             RDBMSPersistence oRDBMSPersistence = new RDBMSPersistence();
             oOrderHeader.SetOrderStatus(i_iStatus);
-            oOrderHeader.SetId(Convert.ToInt64(i_lOrderId));
+            oOrderHeader.SetId(i_lOrderId);
             oRDBMSPersistence.Update(oOrderHeader);
         }
 
@@ -584,8 +581,8 @@ namespace com.solralio.scm.rfid.data.CustomEpcDataAcessLayer
                         bReturn = bSavedContainer;
                 }
 
-                if (bReturn && oDataSet.Tables[0].Rows.Count > 0 && Convert.ToInt32(oDataSet.Tables[0].Rows[0]["LineStatus"]) == 15)
-                    UpdateOrderLineStatus(lOrderLineId, 10);
+                if (bReturn && oDataSet.Tables[0].Rows.Count > 0 && Convert.ToInt32(oDataSet.Tables[0].Rows[0]["LineStatus"]) == (int)RFIDStatus.Validate)
+                    UpdateOrderLineStatus(lOrderLineId, (int)RFIDStatus.Pick);
             }
 
             return bReturn;
