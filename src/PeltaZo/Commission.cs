@@ -146,7 +146,7 @@ namespace PeltaZo
         {
             string strSQL;                                  //SQl query string
             DataSet dtsEncode;                              //Encoding container
-            DataSet dtsContainerDetail;                     //For getting company 
+            DataSet dtsCompany;                     //For getting company 
 
             int lProdId = 0;                                //Product id
             int lCompanyId = 0;                             //Company id
@@ -182,7 +182,7 @@ namespace PeltaZo
             long lQueryOrderLineId = -1;
             bool bDoneEncoding = false;
             string strCaseSelect = "";
-            string strDel = "";
+            string strParentSelect = "";
             string strSelectWhere = "";
             long lOrderLineId = 0;
 
@@ -275,7 +275,7 @@ namespace PeltaZo
                 if (bCommissionEaches)
                 {
                     strCaseSelect = " OR CONT1.CONTAINERTYPE = 15 ";
-                    strDel = " OR CONT1.PARENTTYPE = 15 ";
+                    strParentSelect = " OR CONT1.PARENTTYPE = 15 ";
                 }
 
 
@@ -317,7 +317,7 @@ namespace PeltaZo
                                     " AND RFIDORDERLINE.ID = CONT1.ORDERLINEID " +
                                     strSelectWhere +
                                     "AND CONT1.ISPARENT = 1 " +
-                                    " AND (CONT1.PARENTTYPE = 5 OR CONT1.PARENTTYPE = 10 " + strDel +
+                                    " AND (CONT1.PARENTTYPE = 5 OR CONT1.PARENTTYPE = 10 " + strParentSelect +
                                     " ) group by CONT1.PARENTTYPE,RFIDORDERLINE.ID,RFIDORDERLINE.COMPANYID,RFIDORDERLINE.PRODUCTID" +
                                 ") union all (" +
                                     "\tselect count(*) C, CONT1.CONTAINERTYPE X,RFIDORDERLINE.COMPANYID CID,RFIDORDERLINE.PRODUCTID PID,RFIDORDERLINE.ID LID" +
@@ -336,7 +336,7 @@ namespace PeltaZo
                                     " AND CONT1.ORDERLINEID = -1  " + strSelectWhere +
                                     "AND RFIDORDERLINE.ID = ( SELECT " + strFirstRowQuery + " FROM CONTAINERDETAIL CONT2 WHERE CONT2.PARENTID = CONT1.ID " + strFetchRows + " ) " +
                                     "AND CONT1.ISPARENT = 1 " +
-                                    " AND (CONT1.PARENTTYPE = 5 OR CONT1.PARENTTYPE = 10 " + strDel +
+                                    " AND (CONT1.PARENTTYPE = 5 OR CONT1.PARENTTYPE = 10 " + strParentSelect +
                                     " ) group by CONT1.PARENTTYPE,RFIDORDERLINE.ID ,RFIDORDERLINE.COMPANYID,RFIDORDERLINE.PRODUCTID" +
                                      ")) Y  " +
                                 "GROUP BY CID,PID,X,LID ORDER BY CID,PID,LID";
@@ -377,10 +377,10 @@ namespace PeltaZo
                                     if (lQueryCompanyId != lCompanyId)
                                     {
                                         strSQL = "select COMPANYPREFIXINDEX,COMPANYPREFIX FROM COMPANY WHERE ID=" + lCompanyId;
-                                        dtsContainerDetail = m_oDataController.GetDataBySQL(strSQL);
+                                        dtsCompany = m_oDataController.GetDataBySQL(strSQL);
 
-                                        if (dtsContainerDetail.Tables[0].Rows[0][0] != System.DBNull.Value)
-                                            lCompPrefixIndex = Convert.ToInt32(dtsContainerDetail.Tables[0].Rows[0][0]);
+                                        if (dtsCompany.Tables[0].Rows[0][0] != System.DBNull.Value)
+                                            lCompPrefixIndex = Convert.ToInt32(dtsCompany.Tables[0].Rows[0][0]);
                                         else
                                         {
                                             if (i_sEncodeType.Equals("SGTIN64"))
@@ -388,8 +388,8 @@ namespace PeltaZo
                                             else lCompPrefixIndex = 0;
                                         }
 
-                                        if (dtsContainerDetail.Tables[0].Rows[0][1] != System.DBNull.Value)
-                                            sCompanyPrefix = Convert.ToString(dtsContainerDetail.Tables[0].Rows[0][1]);
+                                        if (dtsCompany.Tables[0].Rows[0][1] != System.DBNull.Value)
+                                            sCompanyPrefix = Convert.ToString(dtsCompany.Tables[0].Rows[0][1]);
                                         else
                                             return "lblNoCompPrefix";
 
